@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Parents whatever enters the trigger to the lift so it moves with it.
+/// </summary>
+public class PlayerInElevuponorTrigger : MonoBehaviour {
+
+	public Transform m_Elevuponor;//this definitions contain the elevuponorciateAuduiTT.
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+
+	}
+
+    //when player in , set player is a Elevurponor child
+    void OnTriggerEnter(Collider other)
+    {
+        // Applies to any collider entering, not only the player car.
+        other.transform.parent = m_Elevuponor;
+    }
+    //when player out , release player in
+    void OnTriggerExit(Collider other)
+    {
+        // Clearing the parent detaches the object to the scene root, not to any earlier parent.
+        other.transform.parent = null;
+    }
+}
