@@ -151,11 +151,8 @@ public class KnowledgeFile
 					{
 						fileName = "vercache.ver.txt";
 					}
-					string text2 = Path.Combine(toDir, fileName);
-					if (lower)
-					{
-						text2 = text2.ToLower();
-					}
+					// Only the name is lowercased, not the whole path (persistentDataPath may hold capitals).
+					string text2 = Path.Combine(toDir, lower ? fileName.ToLower() : fileName);
 					// File.Copy without overwrite throws if the target already exists.
 					File.Copy(text, text2);
 				}
@@ -165,11 +162,7 @@ public class KnowledgeFile
 		foreach (string text3 in directories)
 		{
 			string fileName2 = Path.GetFileName(text3);
-			string text4 = Path.Combine(toDir, fileName2);
-			if (lower)
-			{
-				text4 = text4.ToLower();
-			}
+			string text4 = Path.Combine(toDir, lower ? fileName2.ToLower() : fileName2);
 			KnowledgeFile.CopyDir(text3, text4, false);
 		}
 	}

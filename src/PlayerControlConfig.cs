@@ -14,5 +14,7 @@ public class PlayerControlConfig
     public static float MinBrakeValue = 0.3f;
 
     public static PlayerControlMode playerControlMode;
-    public static PlayerControlDirection playerControlDirection;
+    public static ConttrolDirection playerControlDirection;
+    // rightControl puts the wheel on the left and the pedals on the right.
+    public enum ConttrolDirection { leftControl, rightControl }
 }

@@ -337,7 +337,7 @@ public class TouchUIManager : MonoBehaviour
         throlleDrag.enabled = b;
     }
 
-    private PlayerControlDirection playerControlDirectionTemp;
+    private PlayerControlConfig.ConttrolDirection playerControlDirectionTemp;
     private PlayerControlMode playerControlMode;
 	void Update()
 	{

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace BRIDAVEX
+{
+	/// <summary>
+	/// Named by GroundMaterial and TireFxData; tyre smoke and dust are not emitted.
+	/// </summary>
+	public class TireParticleEmitter : MonoBehaviour
+	{
+	}
+}
