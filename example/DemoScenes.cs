@@ -4,18 +4,19 @@ using CrazyMinnow.SALSA;
 using static SceneKit;
 using static LevelScenes;
 
-// DemoNN and DemoNNT for each typical-list button: a plain reverse park into a bay on the right.
-// The car starts at the origin facing +z, drives forward, backs round on full lock and straight
-// into the bay (centre x = 10, z = -1.2, car facing -x); DemoNNT is the same bay to park in.
+// DemoNN and DemoNNT for each typical-list button. DemoNN: a plain reverse park into a bay on the
+// right; the car starts at the origin facing +z, drives forward, backs round on full lock and
+// straight into the bay (centre x = 10, z = -1.2, car facing -x). DemoNNT, the test: a bay straight
+// behind the start (centre z = -6, wall at z = -11.5), to back into with S then Space.
 public static class DemoScenes
 {
-	public const float BayX = 10f, BayZ = -1.2f, BayHeading = 270f;
+	public const float BayX = 10f, BayZ = -1.2f, BayHeading = 270f, TestBayZ = -6f;
 
 	public static void Register()
 	{
 		for (uint i = 0; i < DemoCount; i++) {
 			EngineHost.RegisterScene(SceneName.DemoName(i), Demo);
-			EngineHost.RegisterScene(SceneName.DemoTestName(i), () => Play(BayX, BayZ, BayHeading, -5.5f));
+			EngineHost.RegisterScene(SceneName.DemoTestName(i), () => Play(0, TestBayZ, 0, -5.5f));
 		}
 	}
 

@@ -208,28 +208,33 @@ public static class LevelScenes
 
 	// Touch controls: TouchUIManager's eight named children plus MyPadelDrag, the pedal whose events
 	// move the driver's foot; it starts disabled (setEnable) because, released, it pushes throttle
-	// 0 every frame. Sizes in inches from the screen edges (MathTools.dpi).
+	// 0 every frame. Places in inches from the screen edges, doubled on big screens (the host's
+	// 1280x720 at 160 dpi is one): touch centres, origin bottom left, are the wheel (1088, 192), the
+	// pedal (112, 256), the brake (304, 144), the gear (496, 176; forward above, back below) and
+	// MyPadelDrag (672, 160).
 	static GameObject Controls()
 	{
 		GameObject root = Obj("PlayerControls");
 		Transform t = root.transform;
 		MyCarWheel wheel = Add<MyCarWheel>("MyCarWheel", t);
 		wheel.currentTexture = Tex();
-		wheel.pointx = 1.5f; wheel.pointy = 1.5f; wheel.wheelRadius = 0.8f;
-		Add<MyCarGear>("MyCarGear", t).bgTexture = Tex();
+		wheel.pointx = 0.6f; wheel.pointy = 0.6f; wheel.wheelRadius = 0.4f;
+		MyCarGear gear = Add<MyCarGear>("MyCarGear", t);
+		gear.bgTexture = Tex(); gear.gearTexture = Tex();
+		gear.pointx = 1.55f; gear.pointy = 0.55f; gear.width = 0.25f; gear.height = 0.6f;
 		MyCarBrake brake = Add<MyCarBrake>("MyCarBrake", t);
 		brake.brakeTexture = Tex();
-		brake.pointx = 1.6f;
+		brake.pointx = 0.95f; brake.pointy = 0.45f; brake.width = 0.4f; brake.height = 0.4f;
 		MyCarPadel padel = Add<MyCarPadel>("MyCarPadel", t);
-		padel.padelCurTexture = Tex(); padel.bgTexture = Tex();
-		padel.pointx = 0.5f; padel.pointy = 1.2f; padel.width = 0.5f; padel.height = 1.2f;
+		padel.padelCurTexture = new Texture2D(64, 32); padel.bgTexture = new Texture2D(32, 128);
+		padel.pointx = 0.35f; padel.pointy = 0.8f; padel.width = 0.2f; padel.height = 0.8f;
 		Add<HandDragTurn>("MyCarSteerButton", t);
 		Add<TiltInput>("MyCarTiltController", t);
 		Add<HandDrag>("FlyHand", t);
 		Add<HandDrag>("MoveHand", t);
 		MyPadelDrag drag = Add<MyPadelDrag>("MyPadelDrag", t);
 		drag.padelTexture = Tex();
-		drag.pointx = 3.2f; drag.pointy = 1f; drag.width = 0.5f; drag.height = 1f;
+		drag.pointx = 2.1f; drag.pointy = 0.5f; drag.width = 0.5f; drag.height = 0.5f;
 		drag.IsEnable = false;
 		root.AddComponent<TouchUIManager>();
 		return root;
@@ -308,10 +313,11 @@ public static class LevelScenes
 			col.AddComponent<ParkingSpaceCollider>().index = i;
 		}
 
+		// Tall enough (12 m) that the follow camera's rays, rising at 30°, meet it from the far side.
 		GameObject w = At("Wall", null, 0, 0, 0);
-		w.transform.position = new Vector3(x, 1.5f, z) + rot * new Vector3(0, 0, wall);
+		w.transform.position = new Vector3(x, 6, z) + rot * new Vector3(0, 0, wall);
 		w.transform.rotation = rot;
-		Box(w, 20, 3, 1);
+		Box(w, 20, 12, 1);
 		PathCircles(new Vector3(x, 0.05f, z));
 		// Camera points for FollowCamera.setElevatorStop and Player.SetGroundPos.
 		At("ElevatorCameraPos", null, 8, 4, 0);

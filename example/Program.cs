@@ -208,6 +208,7 @@ public static class Program
 			+ " pos=" + Fmt(t.localPosition) + " rot=" + Fmt(t.localEulerAngles)
 			+ (t.childCount > 0 ? " children=" + string.Join(",", t.Cast<Transform>().Select(c => c.name)) : ""));
 		foreach (Component c in go.GetComponents<Component>()) {
+			if (c is RectTransform rt && rt.sizeDelta != Vector2.zero) Console.WriteLine("  RectTransform: size=" + Fmt(rt.sizeDelta));
 			if (c is Transform) continue;
 			var v = new List<string>();
 			if (c is Behaviour bh && !bh.enabled) v.Add("enabled=False");

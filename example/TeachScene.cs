@@ -19,9 +19,9 @@ public static class TeachScene
 
 	static void Build()
 	{
-		// A camera-space canvas: one world unit is 100 canvas units, the scale the car's moves are in.
+		// A camera-space canvas: one world unit is 200 canvas units, the scale the car's moves are in.
 		Transform canvas = UI("Canvas", null).transform;
-		canvas.localScale = new Vector3(0.01f, 0.01f, 0.01f);
+		canvas.localScale = new Vector3(0.005f, 0.005f, 0.005f);
 		UITeachLayer layer = UI("TeachLayer", canvas).AddComponent<UITeachLayer>();
 		Transform t = layer.transform;
 		layer.m_ButtonReturn = Button("Return", t);

@@ -41,8 +41,8 @@ public class KnowledgeDownload : MonoBehaviour {
 	public void StartCheck() {
         List<string> res = new List<string> { "knowledge" };
         // Checks only the "knowledge" resource group; the state becomes check before the callback
-        // can report back.
-        ResmgrNative.Instance.BeginInit("http://203.0.113.10/ParkingSchool/Knowledge/", OnInitFinish, res, 3, true);
+        // can report back. The setting KNOWLEDGE_SERVER, when set, replaces the server's address.
+        ResmgrNative.Instance.BeginInit(System.Environment.GetEnvironmentVariable("KNOWLEDGE_SERVER") ?? "http://203.0.113.10/ParkingSchool/Knowledge/", OnInitFinish, res, 3, true);
         m_ResmgrState = ResmgrState.check;
 	}
 

@@ -86,7 +86,7 @@ public class LevelButton : MonoBehaviour {
                 // Every star is hidden first, so one left on from an earlier state never stays
                 // visible.
                 m_Stars[i].gameObject.SetActive(false);
-                if (i < GameSave.instance.getStarNum(i))
+                if (i < GameSave.instance.getStarNum(m_Index))
                 {
                     m_Stars[i].gameObject.SetActive(true);
                 }

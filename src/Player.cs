@@ -265,6 +265,13 @@ public class Player : MonoBehaviour {
 	/// 演示动画时，也不允许自身汽车进行透明处理
 	/// </summary>
 	void FixedUpdate(){
+		// The controls' steer, throttle (signed by the gear), brake and gear drive the car.
+		if (PlayerCarAxles && controlManager) {
+			AutoMaticState gear = controlManager.getGearInput();
+			PlayerCarAxles.steerInput = controlManager.GetSteerInput();
+			PlayerCarAxles.throttleInput = gear == AutoMaticState.Length ? 0 : (gear == AutoMaticState.Back ? -1 : 1) * controlManager.GetThrolleInput();
+			PlayerCarAxles.brakeInput = controlManager.getBrakeInput();
+		}
 		// Only in outside views; inside the car the body must stay opaque.
 		if(followCamera.CameraViewState != ViewState.CARIN){
 			if (GameConfig.nGameMode == GameMode.Task && DemoManager.instance && !DemoManager.instance.m_b3DDemo) {		//任务模式下的演示动画进行圈割处理 - 20140520

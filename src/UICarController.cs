@@ -64,7 +64,7 @@ public class UICarController : MonoBehaviour {
 	
     void Update()
     {
-        if (_Speed < 0.1f && _Speed > -0.1f)
+        if (_Speed < 0.001f && _Speed > -0.001f)
         {
             _Speed = 0f;
 
@@ -80,8 +80,8 @@ public class UICarController : MonoBehaviour {
 
     void updateCarBody()
     {
-        // Speeds between -0.1 and 0.1 are treated as stopped and snapped to 0.
-        if (_Speed < 0.1f && _Speed > -0.1f)
+        // Speeds between -0.001 and 0.001 are treated as stopped and snapped to 0.
+        if (_Speed < 0.001f && _Speed > -0.001f)
         {
             _Speed = 0f;
 

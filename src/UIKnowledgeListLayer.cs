@@ -174,11 +174,6 @@ public class UIKnowledgeListLayer : UIBaseLayer
 		{
 			this.m_ArrayListB.Add(files[i].Name);
 		}
-		// An empty topic returns before the article buttons are touched.
-		if (this.m_ArrayListB.Count == 0)
-		{
-			return;
-		}
 		this.m_ArrayListB.Sort();
 		// The pool is fixed, so articles beyond m_ButtonList.Count get no button.
 		for (int j = 0; j < this.m_ButtonList.Count; j++)

@@ -212,6 +212,7 @@ public class UIKnowledgeModeLayer : UIBaseLayer
 			{
 				this.m_ArrayList.Add(directories[j].Name);
 			}
+			this.m_ArrayList.Sort();
 			// Needs at least as many buttons in m_ButtonList as there are folders.
 			for (int k = 0; k < this.m_ArrayList.Count; k++)
 			{

@@ -24,7 +24,7 @@ public static class HostRun
 	}
 
 	// dataDir: null for a fresh one (give the same folder again to test what persists across starts).
-	// server: the knowledge server's address; none by default, so the version check fails at once.
+	// server: the knowledge server's address; by default a closed local port, so the version check fails at once.
 	public static HostResult Run(string script, string dataDir = null, int timeoutSeconds = 120, string server = null)
 	{
 		dataDir = dataDir ?? NewDataDir();
@@ -34,8 +34,7 @@ public static class HostRun
 		};
 		psi.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
 		psi.Environment["GAME_DATA_DIR"] = dataDir;
-		if (server == null) psi.Environment.Remove("KNOWLEDGE_SERVER");
-		else psi.Environment["KNOWLEDGE_SERVER"] = server;
+		psi.Environment["KNOWLEDGE_SERVER"] = server ?? "http://127.0.0.1:1/";
 		var output = new StringBuilder();
 		var error = new StringBuilder();
 		using (var p = new Process { StartInfo = psi }) {

@@ -32,7 +32,7 @@ public class ResmgrNative {
 		void Start() {
 			triesLeft--;
 			Interlocked.Exchange(ref received, 0);
-			task = url == null ? Task.FromException<byte[]>(new InvalidOperationException("no knowledge server set (KNOWLEDGE_SERVER)")) : Task.Run(Get);
+			task = Task.Run(Get);
 		}
 
 		async Task<byte[]> Get() {
@@ -84,16 +84,14 @@ public class ResmgrNative {
 	static string CacheRoot { get { return Application.persistentDataPath + "/vercache"; } }
 	static string LocalListPath { get { return CacheRoot + "/" + LocalListName; } }
 
-	// Fetches the server list; onInit gets null or the error from a later Update(). The server is the env KNOWLEDGE_SERVER:
-	// the game's built-in url is a placeholder no server answers, so without the setting the check fails at once.
+	// Fetches the server list from url; onInit gets null or the error from a later Update().
 	// checkFiles: a resource whose file is missing from the cache also counts as needing download.
 	public void BeginInit(string url, Action<Exception> onInit, IEnumerable<string> groups, int retryCount, bool checkFiles) {
-		url = Environment.GetEnvironmentVariable("KNOWLEDGE_SERVER");
-		baseUrl = string.IsNullOrEmpty(url) || url.EndsWith("/") ? url : url + "/";
+		baseUrl = url.EndsWith("/") ? url : url + "/";
 		tries = Math.Max(1, retryCount + 1);
 		this.checkFiles = checkFiles;
 		this.onInit = onInit;
-		init = new Fetch(string.IsNullOrEmpty(url) ? null : baseUrl + ServerListName, tries);
+		init = new Fetch(baseUrl + ServerListName, tries);
 	}
 
 	public IEnumerable<LocalVersion.ResInfo> GetNeedDownloadRes(IEnumerable<string> groups) {
