@@ -12,6 +12,7 @@ using UnityEngine.SceneManagement;
 public static class Program
 {
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+	static object last;	// what the last `call` returned: ARG `$`
 
 	public static void Main()
 	{
@@ -50,7 +51,7 @@ public static class Program
 	{
 		string cmd = a[0].ToLowerInvariant();
 		int need = cmd switch { "wait" => 2, "click" => 2, "select" => 3, "key" => 3, "touch" => 5, "call" => 3,
-			"show" => 2, "scenes" => 1, "new" => 2, "set" => 4, _ => -1 };
+			"show" => 2, "scenes" => 1, "new" => 2, "set" => 4, "axis" => 3, _ => -1 };
 		if (need < 0) { Console.WriteLine("unknown command: " + a[0]); return; }
 		if (a.Length < need) { Console.WriteLine(a[0] + ": missing arguments"); return; }
 		GameObject go = null;
@@ -108,12 +109,21 @@ public static class Program
 			break;
 		case "new": {
 			var types = a.Skip(2).Select(n => FindType(n) ?? throw new ArgumentException("no component type " + n)).ToList();
-			GameObject made = new GameObject(a[1]);
+			int slash = a[1].LastIndexOf('/');
+			GameObject parent = slash < 0 ? null : Find(a[1].Substring(0, slash)) ?? throw new ArgumentException("no such object: " + a[1].Substring(0, slash));
+			GameObject made = new GameObject(a[1].Substring(slash + 1));
+			if (parent != null) made.transform.SetParent(parent.transform, false);
 			foreach (Type t in types) made.AddComponent(t);
 			Console.WriteLine("new " + a[1] + (types.Count > 0 ? " with " + string.Join(", ", types.Select(t => t.Name)) : ""));
 			break;
 		}
 		case "set": Set(go, a); break;
+		case "axis": {
+			string name = string.Join(" ", a.Skip(1).Take(a.Length - 2));
+			EngineHost.SetAxis(name, F(a[a.Length - 1]));
+			Console.WriteLine("axis " + name + " = " + a[a.Length - 1]);
+			break;
+		}
 		}
 	}
 
@@ -151,15 +161,20 @@ public static class Program
 	// Text to a value of type t: an object path for objects, enum names, numbers, bools, "x,y,z" vectors, "r,g,b,a" colours.
 	static object Convert(string s, Type t)
 	{
+		if (s == "$" && t.IsInstanceOfType(last)) return last;
 		if (t == typeof(string)) return s;
 		if (typeof(UnityEngine.Object).IsAssignableFrom(t)) {
 			if (s == "null") return null;
+			if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))
+				return Resources.Load(s, t) ?? throw new ArgumentException("no " + t.Name + " in Resources: " + s);
 			GameObject go = Find(s);
 			if (go == null) throw new ArgumentException("no such object: " + s);
 			if (t == typeof(GameObject)) return go;
 			return go.GetComponent(t) ?? throw new ArgumentException("no " + t.Name + " on " + s);
 		}
 		if (t.IsEnum) return Enum.Parse(t, s, true);
+		if (t == typeof(bool)) return bool.Parse(s);
+		if (typeof(Delegate).IsAssignableFrom(t)) { Action said = () => Console.WriteLine("callback " + s); return Delegate.CreateDelegate(t, said.Target, said.Method); }
 		float[] v = s.Split(',').Select(F).ToArray();
 		if (t == typeof(Vector3)) return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0);
 		if (t == typeof(Vector2)) return new Vector2(v[0], v[1]);
@@ -172,12 +187,12 @@ public static class Program
 	static void Call(GameObject go, string[] a)
 	{
 		string[] args = a.Skip(3).ToArray();
-		foreach (Component c in go.GetComponents<Component>()) {
+		foreach (object c in go.GetComponents<Component>().Cast<object>().Append(go)) {
 			MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 				.FirstOrDefault(x => x.Name == a[2] && x.GetParameters().Length == args.Length);
 			if (m == null) continue;
 			object[] p = m.GetParameters().Select((pi, i) => Convert(args[i], pi.ParameterType)).ToArray();
-			object r = m.Invoke(c, p);
+			object r = last = m.Invoke(c, p);
 			Console.WriteLine("called " + c.GetType().Name + "." + m.Name + (m.ReturnType == typeof(void) ? "" : " = " + Fmt(r)));
 			return;
 		}
@@ -206,14 +221,15 @@ public static class Program
 		Transform t = go.transform;
 		Console.WriteLine(path + ": active=" + go.activeSelf + (go.activeSelf && !go.activeInHierarchy ? " (parent hidden)" : "")
 			+ " pos=" + Fmt(t.localPosition) + " rot=" + Fmt(t.localEulerAngles)
-			+ (t.childCount > 0 ? " children=" + string.Join(",", t.Cast<Transform>().Select(c => c.name)) : ""));
+			+ (t.childCount > 0 ? " children=" + string.Join(",", t.Cast<Transform>().Select(c => c.name)) : "")
+			+ (t.localScale != Vector3.one ? " scale=" + Fmt(t.localScale) : ""));
 		foreach (Component c in go.GetComponents<Component>()) {
 			if (c is RectTransform rt && rt.sizeDelta != Vector2.zero) Console.WriteLine("  RectTransform: size=" + Fmt(rt.sizeDelta));
 			if (c is Transform) continue;
 			var v = new List<string>();
-			if (c is Behaviour bh && !bh.enabled) v.Add("enabled=False");
+			if (c is Behaviour bh && !bh.enabled || c is Renderer rd && !rd.enabled) v.Add("enabled=False");
 			switch (c) {
-			case Text x: v.Add("text=\"" + x.text + "\""); v.Add("fontSize=" + x.fontSize); break;
+			case Text x: v.Add("text=\"" + x.text + "\""); v.Add("fontSize=" + x.fontSize); v.Add("color=" + Fmt(x.color)); break;
 			case Button x: v.Add("interactable=" + x.interactable); break;
 			case Image x: v.Add("fill=" + Fmt(x.fillAmount)); v.Add("color=" + Fmt(x.color)); break;
 			case Dropdown x:
@@ -222,6 +238,13 @@ public static class Program
 				break;
 			case AudioSource x: v.Add("playing=" + x.isPlaying); v.Add("clip=" + (x.clip != null ? x.clip.name : "none")); break;
 			case Rigidbody x: v.Add("velocity=" + Fmt(x.velocity)); break;
+			case ParticleSystem x: v.Add("playing=" + x.isPlaying); break;
+			case Renderer x: if (x.sharedMaterial != null) v.Add("material=" + x.sharedMaterial.name); break;
+			case Animation x: v.Add("clip=" + Fmt(x.clip)); break;
+			case Camera x:
+				v.Add("rect=(" + Fmt(x.rect.x) + "," + Fmt(x.rect.y) + "," + Fmt(x.rect.width) + "," + Fmt(x.rect.height) + ")");
+				v.Add("cullingMask=" + x.cullingMask); v.Add("near=" + Fmt(x.nearClipPlane));
+				break;
 			default:
 				// The game's own scripts: their simple public values (progress, speed, indices...).
 				if (c.GetType().Assembly == typeof(KnowledgeFile).Assembly) v.AddRange(Values(c));
@@ -235,7 +258,7 @@ public static class Program
 	{
 		for (Type t = c.GetType(); t != null && t.Assembly == c.GetType().Assembly; t = t.BaseType) {
 			const BindingFlags fl = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-			foreach (FieldInfo f in t.GetFields(fl))
+			foreach (FieldInfo f in t.GetFields(fl | BindingFlags.Static))
 				if (Simple(f.FieldType)) yield return f.Name + "=" + Fmt(f.GetValue(c));
 			foreach (PropertyInfo p in t.GetProperties(fl)) {
 				if (!Simple(p.PropertyType) || !p.CanRead || p.GetIndexParameters().Length > 0) continue;

@@ -206,9 +206,9 @@ public class Player : MonoBehaviour {
 	/// 镜头处理
 	/// </summary>
 	public void OnAnimationOver(){
-		// Task mode keeps engine audio and controls off; other modes enable them and the follow
-		// camera.
-		if (GameConfig.nGameMode == GameMode.Task) {
+		// Task and Demo modes keep engine audio and controls off (the demo drives through the
+		// controls' values); other modes enable them and the follow camera.
+		if (GameConfig.nGameMode == GameMode.Task || GameConfig.nGameMode == GameMode.Demo) {
 			m_VehicleAudio.enabled = false;
 			controlManager.SetControlsActivated (false);	//游戏开始时先不显示
 		} else {
@@ -272,6 +272,7 @@ public class Player : MonoBehaviour {
 			PlayerCarAxles.throttleInput = gear == AutoMaticState.Length ? 0 : (gear == AutoMaticState.Back ? -1 : 1) * controlManager.GetThrolleInput();
 			PlayerCarAxles.brakeInput = controlManager.getBrakeInput();
 		}
+		if (GameConfig.nPlayerState == PlayerState.Play) SaveCurrentFrameReplayInfomation();
 		// Only in outside views; inside the car the body must stay opaque.
 		if(followCamera.CameraViewState != ViewState.CARIN){
 			if (GameConfig.nGameMode == GameMode.Task && DemoManager.instance && !DemoManager.instance.m_b3DDemo) {		//任务模式下的演示动画进行圈割处理 - 20140520
@@ -444,6 +445,7 @@ public class Player : MonoBehaviour {
             balusterInfos = BalusterManager.Instance().GetInfo();
         }
 		float cameraDis = this.followCamera.distance;
+		_replay.AddFrame(new ReplayInformation { playerCarBadyInfo = playerCarBadyInfo, wheelsRotation = wheelsRotation, balusterInfos = balusterInfos, cameraDis = cameraDis });
 	}
 
 	/// <summary>

@@ -27,7 +27,7 @@ public class UIFinishLayer : MonoBehaviour
 	void onClickMainMenu ()
 	{
 		// Returns to the list the demo was opened from; in any other mode the button does nothing.
-		if (GameConfig.nGameMode == GameMode.Normal || GameConfig.nGameMode == GameMode.PlayInDemo)
+		if (GameConfig.nGameMode == GameMode.Normal || GameConfig.nGameMode == GameMode.Demo || GameConfig.nGameMode == GameMode.PlayInDemo)
 		{
 			GameTools.LoadLevel("MainScene", MainUIManager.UIState.Mode_TypicalList);
 		}

@@ -87,9 +87,12 @@ public class UIPauseLayer : MonoBehaviour {
 
     private void onClickDropdownLanguage(int index) {
         Localization.language = Localization.knownLanguages[index];
-        // Only "CN" maps to Chinese; every other known language is treated as English.
         if (Localization.language.Equals("CN")) {
             GameConfig.nLanguage = Language.Chinese;
+        } else if (Localization.language.Equals("JP")) {
+            GameConfig.nLanguage = Language.Japanese;
+        } else if (Localization.language.Equals("KR")) {
+            GameConfig.nLanguage = Language.Korean;
         } else {
             GameConfig.nLanguage = Language.English;
         }

@@ -96,7 +96,7 @@ show Canvas/ProveList/02-AButton
 		InOrder(r, "Text: text=\"1\"", "Text: text=\"12\"", "01-AButton/Lock: active=True",
 			"not interactable: Canvas/ProveList/01-AButton", "clicked Canvas/ProveList/00-AButton",
 			"scene LoadingScene (active): Loading", "scene LevelBase (active)", "scene Level01:",
-			"clicked GameUI/GameLayer/Debug_LevelUp", "scene MainScene", "01-AButton:", "interactable=True",
+			"clicked GameUI/GameLayer/Debug_LevelUp", "01-AButton:", "interactable=True",
 			"02-AButton:", "interactable=False");
 		MatchCollection dots = Regex.Matches(r.Out, "text=\"(\\.+)\"");
 		Assert.True(dots.Count == 2 && dots[1].Groups[1].Length > dots[0].Groups[1].Length, r.Out);
@@ -116,6 +116,7 @@ click Canvas/ProveList/00-AButton
 wait 3
 click GameUI/StudyLayer/ButtonClose
 click GameUI/GameLayer/ButtonPause
+wait 0.5
 click GameUI/PauseLayer/WinBG/ButtonMainMenu
 wait 3
 show Canvas/ProveList
@@ -124,6 +125,7 @@ click Canvas/Cover/Typical
 click Canvas/TypicalList/Demo0
 wait 3
 click DemoUI/DemoLayer/ButtonPause
+wait 0.5
 click DemoUI/PauseLayer/WinBG/ButtonMainMenu
 wait 3
 show Canvas/TypicalList

@@ -47,7 +47,7 @@ namespace UnityEngine.UI {
 				onValueChanged.Invoke(current);
 			}
 		}
-		public void ClearOptions() { options.Clear(); current = 0; RefreshShownValue(); }
+		public void ClearOptions() { options.Clear(); RefreshShownValue(); }
 		void RefreshShownValue() {
 			if (captionText != null) captionText.text = current < options.Count ? options[current].text ?? "" : "";
 		}
