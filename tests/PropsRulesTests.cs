@@ -21,19 +21,17 @@ public class PropsRulesTests
 
 	static void Run(float seconds) { for (int i = 0; i < Math.Round(seconds * 60); i++) EngineHost.Frame(); }
 
-	// An AI car at the origin facing +z, its sensors on the Default layer, WayPoints at (0, z) with
-	// speeds in km/h; route is the parent of its points (a second call adds a foreign route).
+	// An AI car at the origin facing +z, seeing the Default layer; WayPoints (36 km/h) at (0, z) under route.
 	static AICarController AICar(Transform route, params float[] zs)
 	{
-		GameObject car = CarBody("AICar", "Default", "Default");
-		Transform t = car.transform;
+		Transform t = CarBody("AICar", "Default", "Default").transform;
 		At("Direction", t, 0, 0.5f, 0);
-		AISensors s = car.AddComponent<AISensors>();
+		AISensors s = t.gameObject.AddComponent<AISensors>();
 		s.sensorLeft = At("L", t, -0.8f, 0.8f, 2.3f).transform;
 		s.sensorCenter = At("C", t, 0, 0.8f, 2.3f).transform;
 		s.sensorRight = At("R", t, 0.8f, 0.8f, 2.3f).transform;
 		s.DetectionLayer = 1;
-		AICarController ai = car.AddComponent<AICarController>();
+		AICarController ai = t.gameObject.AddComponent<AICarController>();
 		ai.waypoints_Transform = route;
 		foreach (float z in zs) WayPoint(route, z);
 		return ai;
@@ -49,8 +47,8 @@ public class PropsRulesTests
 		return w;
 	}
 
-	// At the end of a route (WP at 10 and 20) the car loops (turning back to the first point), or stops
-	// and after goBackTime stands on the first point again (its height: y 1), or, told not to go back, is removed.
+	// At the route's end the car loops (turning back), or stops and goBackTime later stands on the first
+	// point (its height, 1), or, told not to go back, is removed.
 	[Theory]
 	[InlineData("loop")]
 	[InlineData("go back")]
@@ -181,7 +179,7 @@ public class PropsRulesTests
 		Assert.Equal(nearest < 5, rader.isHaveSomething);
 	}
 
-	// Only the player's car breaks a Break: its debris starts 4 m ahead and 2 up with the car's mass
+	// Only the player's car breaks a Break: its debris starts 4 m ahead with the car's mass
 	// and velocity; debris bursts (an effect playing) only on the Break layer.
 	[Fact]
 	public void BreakAndDebrisReactOnlyToTheirLayers()

@@ -112,7 +112,8 @@ show BreakPiece
 			"PlayerControls(Clone)\n", "BreakPiece: active=True", "no such object: BreakPiece");
 	}
 
-	// The car's rear radar: nothing behind gives infinity; a post 1.3 m behind the right ray is reported.
+	// The car's rear radar: nothing behind gives infinity; a post 1.3 m behind the right ray is reported, and
+	// not once moved beyond its 5 m.
 	[Fact]
 	public void RadarReportsWhatIsBehindTheCar()
 	{
@@ -122,8 +123,11 @@ new Post BoxCollider
 set Post Transform.position 0.7,0.6,-4
 wait 0.1
 show PlayerCar(Clone)/Rader
+set Post Transform.position 0.7,0.6,-9
+wait 0.1
+show PlayerCar(Clone)/Rader
 ");
-		Has(r.Out, r, "distanse=Infinity isHaveSomething=False", "distanse=1.3 isHaveSomething=True");
+		Has(r.Out, r, "distanse=Infinity isHaveSomething=False", "distanse=1.3 isHaveSomething=True", "distanse=Infinity isHaveSomething=False");
 	}
 
 	// Level 5: the click marker's planes slide out and hide; the 3D one turns, shrinks and hides at 2.4 s.
