@@ -14,12 +14,10 @@ namespace UnityEngine {
 			for (var t = transform; t != null; t = t.par) { var c = t.go.GetComponent<T>(); if (c != null && t.go.activeInHierarchy) return c; }
 			return default(T);
 		}
-		public bool CompareTag(string t) { return go.tag == t; }
 	}
 
 	public class Behaviour : Component {
 		internal bool en = true;
 		public bool enabled { get { return en; } set { if (en != value) { en = value; Engine.Refresh(go); } } }
-		public bool isActiveAndEnabled { get { return en && go.activeInHierarchy; } }
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine {
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal object wait;
-		internal float resumeAt;
 		internal int lastFrame;
 		internal bool done;
 
@@ -18,21 +17,14 @@ namespace UnityEngine {
 			} catch (System.Exception e) { Debug.LogException(e); done = true; return; }
 			var y = routine.Current;
 			if (y is IEnumerator nested) y = owner.StartCoroutine(nested);
-			if (y is WaitForSeconds w) resumeAt = Time.time + w.seconds;
 			wait = y;
 		}
 		internal bool Ready() {
 			if (lastFrame == Time.frameCount) return false;
-			if (wait is WaitForSeconds) return Time.time >= resumeAt - 1e-4f;
 			if (wait is Coroutine c) return c.done;
 			if (wait is AsyncOperation op) return op.isDone;
 			return true;
 		}
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction {
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	public class AsyncOperation : YieldInstruction {

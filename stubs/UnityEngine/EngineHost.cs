@@ -59,8 +59,6 @@ namespace UnityEngine {
 
 		public static void SetAxis(string name, float value) { Input.axes[name] = value; }
 
-		// Root objects of the loaded scenes, DontDestroyOnLoad ones included (for the physics step).
-		internal static List<GameObject> LiveRoots() { return Engine.LiveObjects().FindAll(go => go.transform.par == null); }
 	}
 
 	// The engine's bookkeeping: live objects per scene, the life cycle messages, destruction.

@@ -28,7 +28,6 @@ namespace UnityEngine {
 		public static Vector3 acceleration { get { return new Vector3(GetAxis("Acceleration X"), GetAxis("Acceleration Y"), GetAxis("Acceleration Z")); } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 
 		internal static void EndFrame() {
 			down.Clear(); up.Clear();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f, depth;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
 		public bool orthographic;
 		public int cullingMask = -1;
 		public Rect rect = new Rect(0, 0, 1, 1);
@@ -13,7 +13,6 @@ namespace UnityEngine {
 			get { return customProjection ? projection : Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane); }
 			set { projection = value; customProjection = true; }
 		}
-		public void ResetProjectionMatrix() { customProjection = false; }
 		// Pinhole camera looking along its forward axis; viewport (0,0) is the lower left corner.
 		public Vector3 ViewportToWorldPoint(Vector3 p) {
 			float h = orthographic ? 2f * orthographicSize : 2f * p.z * Mathf.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
@@ -28,16 +27,14 @@ namespace UnityEngine {
 			get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; }
 			set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials[0] = value; }
 		}
-		public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
 		public Material[] materials { get { return (Material[])sharedMaterials.Clone(); } set { sharedMaterials = (Material[])value.Clone(); } }
 	}
 	public class MeshRenderer : Renderer { }
 
 	public class Material : Object {
 		public Color color = Color.white;
-		public Texture mainTexture;
 		Dictionary<string, Color> colors = new Dictionary<string, Color>(); // copied on write: Instantiate copies fields
-		public Material(Material source) { if (source != null) { name = source.name; color = source.color; mainTexture = source.mainTexture; colors = source.colors; } }
+		public Material(Material source) { if (source != null) { name = source.name; color = source.color; colors = source.colors; } }
 		public Color GetColor(string prop) { Color c; return prop == "_Color" ? color : colors.TryGetValue(prop, out c) ? c : Color.clear; }
 		public void SetColor(string prop, Color c) { if (prop == "_Color") color = c; else colors = new Dictionary<string, Color>(colors) { [prop] = c }; }
 	}
@@ -57,19 +54,14 @@ namespace UnityEngine {
 
 	public class Projector : Behaviour { }
 
-	public class AnimationClip : Object {
-		public float length { get; internal set; }
-	}
-	// Legacy animation: a played clip counts as playing until its length has passed in scaled time.
+	public class AnimationClip : Object { }
+	// Legacy animation: clips kept by name; Play() is false when there is no clip to play.
 	public class Animation : Behaviour {
 		public AnimationClip clip;
 		readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-		AnimationClip playing; float endTime;
 		public void AddClip(AnimationClip c, string newName) { clips[newName] = c; if (clip == null) clip = c; }
 		public AnimationClip GetClip(string name) { AnimationClip c; return clips.TryGetValue(name, out c) ? c : null; }
-		public bool Play() { return Start(clip); }
-		bool Start(AnimationClip c) { if (c == null) return false; playing = c; endTime = Time.time + c.length; return true; }
-		public bool isPlaying => playing != null && Time.time < endTime;
+		public bool Play() { return clip != null; }
 	}
 
 	public class AudioClip : Object {
@@ -91,18 +83,17 @@ namespace UnityEngine {
 		public bool isPlaying => playing && (loop || Time.unscaledTime < endTime);
 	}
 
-	public enum AudioRolloffMode { Logarithmic, Linear, Custom }
+	public enum AudioRolloffMode { Logarithmic, Linear }
 
 	public class Canvas : Behaviour {
 		public RenderMode renderMode;
 		public Camera worldCamera;
 	}
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
 	public class CanvasRenderer : Component {
 		float alpha = 1f;
 		public void SetAlpha(float a) { alpha = a; }
-		public float GetAlpha() { return alpha; }
 	}
 
 	public static class GUI {

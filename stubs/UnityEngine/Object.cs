@@ -26,13 +26,6 @@ namespace UnityEngine {
 			if (go) Engine.MoveToScene(go.transform.root.gameObject, SceneManagement.SceneManager.dontDestroy);
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object {
-			var l = new List<T>();
-			foreach (var go in Engine.LiveObjects()) if (go.activeInHierarchy) l.AddRange(go.GetComponents<T>());
-			return l.ToArray();
-		}
-
-		public static Object Instantiate(Object original) { return Clone(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
 

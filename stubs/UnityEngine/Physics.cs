@@ -6,20 +6,20 @@ namespace UnityEngine {
 	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
 
 	public class Collider : Component {
-		public bool enabled { get; set; } = true;
+		public bool enabled { get; } = true;
 		public bool isTrigger { get; set; }
 		internal virtual void LocalBox(out Vector3 center, out Vector3 size) { center = Vector3.zero; size = Vector3.one; }
 	}
 
 	public class BoxCollider : Collider {
-		public Vector3 center { get; set; }
+		public Vector3 center { get; }
 		public Vector3 size { get; set; } = Vector3.one;
 		internal override void LocalBox(out Vector3 c, out Vector3 s) { c = center; s = size; }
 	}
 
 	public class Rigidbody : Component {
 		public float mass { get; set; } = 1f;
-		public float drag { get; set; }
+		public float drag { get; }
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public bool freezeRotation { get; set; }
@@ -96,7 +96,7 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public const int DefaultRaycastLayers = ~(1 << 2);
-		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+		public static Vector3 gravity { get; } = new Vector3(0, -9.81f, 0);
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) {
 			hitInfo = default(RaycastHit);
