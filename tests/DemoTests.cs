@@ -61,6 +61,15 @@ show PlayerCar(Clone)
 		Assert.True(car[3][1] < -1, r.ToString());
 	}
 
+	// A knowledge-content button opens its demo the same way (no menu shows that layer, so the
+	// host shows it as the menu would).
+	[Fact]
+	public void KnowledgeContentButtonOpensItsDemo()
+	{
+		HostResult r = HostRun.Run("wait 1\ncall Canvas showLayer Mode_KnowledgeContent\nclick Canvas/KnowledgeContent/Demo2\nwait 6\nscenes\n");
+		Has(r, "clicked Canvas/KnowledgeContent/Demo2", "scene LevelBase (active):", "scene Demo02:");
+	}
+
 	// The space blinks then hides; Next puts the car on each step's marker with its message, the
 	// first visit's 3-2-1 presses Next itself; Next stops at the last step, Pre goes back without
 	// a countdown.
