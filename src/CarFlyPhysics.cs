@@ -46,6 +46,9 @@ public class CarFlyPhysics : MonoBehaviour
 
     private void FixedUpdate()
     {
+        GetInputInfo();
+        ComputeMove();
+        AddForce();
     }
 
     private void GetInputInfo()

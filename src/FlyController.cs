@@ -61,8 +61,17 @@ public class FlyController : MonoBehaviour
 
     void CarRotate()
     {
+        wantAngleY += TouchUIManager.Instance().GetSteerInput() * rotationSpeed * Time.fixedDeltaTime;
     }
     void GoFront()
     {
+        // In reverse gear the throttle pushes backwards, as the thrusters tilt; full throttle is
+        // the four thrusters' 2000 N each.
+        float throttle = TouchUIManager.Instance().GetThrolleInput();
+        if (TouchUIManager.Instance().getGearInput() == AutoMaticState.Back)
+        {
+            throttle = -throttle;
+        }
+        carRigidBody.AddForce(transform.forward * throttle * 8000);
     }
 }

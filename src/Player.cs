@@ -711,6 +711,8 @@ public class Player : MonoBehaviour {
 		
 		// m_PlayerCar is the new car here, so its scripts are re-enabled.
 		SetReplay (false);
+
+		GameConfig.nPlayerState = PlayerState.Play;
 	}
 
 	/// <summary>

@@ -2,9 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// A level preview: the object stays where the scene put it (showing the level) until the
-/// player first touches the gear or the wheel, then it moves smoothly over m_MoveTime seconds to
-/// m_Target's position and rotation (e.g. the view behind the car) and stays there. Later calls
-/// of StartMove do nothing.
+/// wheel first reports its value (it does every frame while shown, so with the wheel this is at
+/// once) or the gear changes, then it moves smoothly over m_MoveTime seconds to m_Target's
+/// position and rotation (e.g. the view behind the car) and stays there. Later calls of StartMove
+/// do nothing.
 /// </summary>
 public class PlayerPreview : MonoBehaviour {
 

@@ -91,15 +91,17 @@ public class CameraReplayTests
 	}
 
 	// Frames are kept while driving: the replay model starts at the last, steps back and forward a
-	// frame (0.072 m at 3.6 m/s), EndReplay puts the car where the model stands, GameReStart drops
-	// the frames and GameLevelUp hands over to the model.
+	// frame (0.072 m at 3.6 m/s), EndReplay puts the car where the model stands and recording goes
+	// on (a second replay starts where the car drove on to), GameReStart drops the frames and
+	// GameLevelUp hands over to the model.
 	[Fact]
 	public void ReplayKeepsFramesAndStepsThroughThem()
 	{
 		HostResult r = HostRun.Run(Level01 + "key W 1\nshow PlayerCar(Clone)\ncall Player LaunchReplay\nwait 0.1\nscenes\nshow PlayerCarMode(Clone)"
 			+ "\ncall Player lostFrameInfo\ncall Player lostFrameInfo\ncall Player LoadReplayInformation $\nshow PlayerCarMode(Clone)"
 			+ "\ncall Player nextFrameInfo\ncall Player LoadReplayInformation $\nshow PlayerCarMode(Clone)"
-			+ "\ncall Player EndReplay\nwait 0.1\nshow PlayerCar(Clone)\ncall Player GameReStart\ncall Player lostFrameInfo"
+			+ "\ncall Player EndReplay\nwait 0.1\nshow PlayerCar(Clone)\nkey W 1\nshow PlayerCar(Clone)\ncall Player LaunchReplay\nwait 0.1"
+			+ "\nshow PlayerCarMode(Clone)\ncall Player EndReplay\nwait 0.1\ncall Player GameReStart\ncall Player lostFrameInfo"
 			+ "\ncall Player GameLevelUp\nwait 0.1\nscenes\n");
 		float driven = Vec(After(r, "show PlayerCar(Clone)\n"), "pos")[2];
 		float last = Vec(After(r, "show PlayerCarMode"), "pos")[2], back = Vec(After(r, "show PlayerCarMode", 1), "pos")[2];
@@ -108,6 +110,8 @@ public class CameraReplayTests
 		Assert.InRange(last - back, 0.12f, 0.16f);
 		Assert.InRange(next - back, 0.06f, 0.08f);
 		Assert.Equal(next, Vec(After(r, "show PlayerCar(Clone)\n", 1), "pos")[2]);
+		float drivenOn = Vec(After(r, "show PlayerCar(Clone)\n", 2), "pos")[2];
+		Assert.InRange(Vec(After(r, "show PlayerCarMode", 3), "pos")[2], drivenOn - 0.1f, drivenOn);
 		Assert.DoesNotContain("PlayerCar(Clone)", After(r, "scenes"));
 		In(r, "called Player.GameReStart", "called Player.lostFrameInfo = null", "called Player.GameLevelUp", "PlayerCarMode(Clone)");
 		Assert.DoesNotContain("PlayerCar(Clone)", After(r, "scenes", 1));

@@ -111,6 +111,26 @@ show Cfg");
 		Assert.Equal(new float[] { 345, 0, 0 }, V(r, "Fly/TRR/ThrusterMesh", "rot"));
 	}
 
+	// In the air the flying car goes ahead on W and turns on D; CarFlyPhysics climbs on the fly
+	// hand and moves ahead on W.
+	[Fact]
+	public void FlyingCarAndFlyPhysicsMoveOnThrottleSteerAndFlyHand()
+	{
+		HostResult r = HostRun.Run(Level + FlyCar() + @"key W 1
+key D 1
+show Fly/Car
+new Hover Rigidbody HingeJoint MeshRenderer CarFlyPhysics
+set Hover Rigidbody.useGravity false
+set Hover Transform.position 3,5,3
+call PlayerControls(Clone) SetFlyHandVisible true
+touch 3 down 420 400
+key W 1
+show Hover");
+		Assert.True(V(r, "Fly/Car", "pos")[2] > 5 && V(r, "Fly/Car", "rot")[1] > 20, r.ToString());
+		float[] hover = V(r, "Hover", "pos");
+		Assert.True(hover[1] > 6 && hover[2] > 4, r.ToString());
+	}
+
 	[Fact]
 	public void GroundAudioLoopFollowsTheSoundSetting()
 	{
