@@ -337,13 +337,18 @@ public static class LevelScenes
 		return pause;
 	}
 
-	// Three path circles on the way to the space, first green; the door strip scrolls.
+	// Three path circles with trigger boxes on the way to the space, ahead of the car's nose at the
+	// start, first green; the door strip scrolls.
 	static void PathCircles(Vector3 space)
 	{
 		PathCircleManager m = Add<PathCircleManager>("PathCircles");
 		m.m_MatGreen = Mat("Green");
 		m.m_MatRed = Mat("Red");
-		for (int i = 0; i < 3; i++) Mesh(At("Circle" + i, m.transform, space.x * (i + 1) / 4, space.y, space.z * (i + 1) / 4)).gameObject.AddComponent<PathCirclePoint>();
+		for (int i = 0; i < 3; i++) {
+			GameObject circle = At("Circle" + i, m.transform, space.x * (i + 2) / 5, space.y, space.z * (i + 2) / 5, "Trigger");
+			Box(circle, 2, 1, 0.4f, true);
+			Mesh(circle).gameObject.AddComponent<PathCirclePoint>();
+		}
 		Add<PathDoorChange>("DoorStrip", m.transform).over01 = Mat("Over01");
 	}
 

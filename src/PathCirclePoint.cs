@@ -85,9 +85,11 @@ public class PathCirclePoint : MonoBehaviour {
 	}
 
 
+	// The player's car body reaching the green circle moves the route on; red ones wait their turn.
 	void OnTriggerEnter(Collider other){
-
-
-
+		if (state == State.ShowAndEnabled && other.gameObject.name.Equals("Cube-Body")
+			&& other.transform.root.gameObject.layer == LayerMask.NameToLayer("PlayerCar")) {
+			pathCircleManager.SendInformation(pathIndex);
+		}
 	}
 }

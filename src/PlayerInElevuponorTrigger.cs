@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Parents whatever enters the trigger to the lift so it moves with it.
+/// Parents the body of whatever enters the trigger (its Rigidbody's object, else the collider's own)
+/// to the lift so it moves with it.
 /// </summary>
 public class PlayerInElevuponorTrigger : MonoBehaviour {
 
@@ -19,12 +20,17 @@ public class PlayerInElevuponorTrigger : MonoBehaviour {
     void OnTriggerEnter(Collider other)
     {
         // Applies to any collider entering, not only the player car.
-        other.transform.parent = m_Elevuponor;
+        Body(other).parent = m_Elevuponor;
     }
     //when player out , release player in
     void OnTriggerExit(Collider other)
     {
         // Clearing the parent detaches the object to the scene root, not to any earlier parent.
-        other.transform.parent = null;
+        Body(other).parent = null;
+    }
+
+    static Transform Body(Collider other)
+    {
+        return other.attachedRigidbody ? other.attachedRigidbody.transform : other.transform;
     }
 }

@@ -46,21 +46,29 @@ show AICar
 		Has(r.Err, r, "num = 1", "num = 2", "num = 3", "num = 4", "num = 1");
 	}
 
-	// Every level: the first circle green, the rest red; passing circle 0 hides it and turns 1 green.
+	// Level 4: the first circle green, the rest red; driving over circle 0 hides it and turns 1 green.
+	// The car driven through the lift is its child inside and free again after, its body still on it.
 	[Fact]
-	public void PathCirclesTurnTheNextGreen()
+	public void DrivenCarTurnsTheNextCircleGreenAndGoesThroughTheLiftWhole()
 	{
-		HostResult r = Level(1, @"
+		HostResult r = Level(4, @"
 show PathCircles/Circle0
 show PathCircles/Circle1
 show PathCircles/Circle2
-call PathCircles SendInformation 0
+key W 0.6
 show PathCircles/Circle0
 show PathCircles/Circle1
 show PathCircles/Circle2
+set PlayerCar(Clone) Transform.position -12,0,-6
+key W 1.5
+show Elevator
+key W 1
+show PlayerCar(Clone)
 ");
 		Has(r.Out, r, "Circle0:", "material=Green", "Circle1:", "material=Red", "Circle2:", "material=Red",
-			"Circle0:", "enabled=False", "Circle1:", "MeshRenderer: material=Green", "Circle2:", "material=Red");
+			"Circle0:", "enabled=False", "Circle1:", "MeshRenderer: material=Green", "Circle2:", "material=Red",
+			"Elevator: active=True pos=(-12,0,0) rot=(0,0,0) children=ElevatorTrigger,PlayerCar(Clone)",
+			"PlayerCar(Clone): active=True pos=(-12,0,", "children=Cube-Body,");
 	}
 
 	// Level 4: a crate falling through the lift's trigger is its child while inside and free again below;

@@ -8,6 +8,7 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled { get; } = true;
 		public bool isTrigger { get; set; }
+		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 		internal virtual void LocalBox(out Vector3 center, out Vector3 size) { center = Vector3.zero; size = Vector3.one; }
 	}
 
