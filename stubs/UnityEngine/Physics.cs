@@ -135,7 +135,7 @@ namespace UnityEngine {
 			var cols = LiveColliders();
 			var boxes = new Box[cols.Count];
 			var bodies = new Rigidbody[cols.Count];
-			for (int i = 0; i < cols.Count; i++) { boxes[i] = WorldBox(cols[i]); bodies[i] = cols[i].GetComponentInParent<Rigidbody>(); }
+			for (int i = 0; i < cols.Count; i++) { boxes[i] = WorldBox(cols[i]); bodies[i] = cols[i].attachedRigidbody; }
 			var now = new Dictionary<(Collider, Collider), Pair>(new RefEq());
 			var events = new List<(Pair, string)>();
 			for (int i = 0; i < cols.Count; i++)
@@ -167,7 +167,7 @@ namespace UnityEngine {
 			object arg = other;
 			if (!p.trigger) arg = new Collision { gameObject = other.gameObject, contacts = new[] { new ContactPoint { point = p.point, thisCollider = self, otherCollider = other } } };
 			Engine.Message(self.gameObject, msg, arg);
-			var rb = self.GetComponentInParent<Rigidbody>();
+			var rb = self.attachedRigidbody;
 			if (rb != null && !ReferenceEquals(rb.gameObject, self.gameObject)) Engine.Message(rb.gameObject, msg, arg);
 		}
 
