@@ -40,11 +40,13 @@ public static class DemoScenes
 	};
 
 	// 2D steps: the car's marker (x, z, heading, action) then the arrow's points (x, z pairs): the
-	// drive forward, the turn into the bay, the car parked.
+	// drive forward, the turn into the bay, the car at the bay (a marker only, no arrow), the last
+	// metres back in. The 3D run draws the first two as its paths.
 	static readonly float[][] Steps = {
 		new float[] { 0, 0, 0, (float)DemoActionType.Line3DGlobal, 0, 0.5f, 0, 2f, 0, 3.75f },
 		new float[] { 0, 2.5f, 0, (float)DemoActionType.Angle, 0, 2.5f, 0.5f, 0.65f, 1.86f, -0.71f, 3.71f, -1.2f, 9.7f, -1.2f },
 		new float[] { 9.7f, -1.2f, BayHeading, (float)DemoActionType.Normal },
+		new float[] { 9.7f, -1.2f, BayHeading, (float)DemoActionType.Normal, 9.7f, -1.2f, 10.6f, -1.2f, 11.5f, -1.2f },
 	};
 
 	static void Demo()

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using BRIDAVEX;
 using static SceneKit;
 
-// LevelBase (player, car/camera/controls prefabs, GUI cameras, ground) and Level01..Level12 (game
+// LevelBase (player, car/camera/controls prefabs, GUI cameras, ground) and Level01..Level11 (game
 // UI layers, parking space, wall and a few props). The car starts at the origin facing +z, the
 // space lies ahead (centre z = 6) and a wall stands behind it (z = 11..12).
 public static class LevelScenes
@@ -13,7 +13,8 @@ public static class LevelScenes
 	public static void Register()
 	{
 		EngineHost.RegisterScene(SceneName.nLevelBase, Base);
-		for (uint i = 0; i < GameConfig.nLevelMax; i++) {
+		// The twelfth level plays in Level11's scene (SceneName.LevelName).
+		for (uint i = 0; i < GameConfig.nLevelMax - 1; i++) {
 			int n = (int)i + 1;
 			EngineHost.RegisterScene(SceneName.LevelName(i), () => Level(n));
 		}
@@ -240,11 +241,11 @@ public static class LevelScenes
 		return root;
 	}
 
-	// ---- Level01..Level12 ----
+	// ---- Level01..Level11 ----
 	[System.Flags] enum Props { None = 0, AI = 1, Break = 2, Elevator = 4, Markers = 8, Shuttle = 16 }
 	static readonly Props[] LevelProps = {
 		Props.None, Props.AI, Props.Break, Props.Elevator, Props.Markers, Props.Shuttle,
-		Props.AI, Props.Break, Props.Elevator, Props.Markers, Props.Shuttle, Props.AI };
+		Props.AI, Props.Break, Props.Elevator, Props.Markers, Props.Shuttle };
 
 	static void Level(int n)
 	{

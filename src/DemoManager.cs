@@ -54,7 +54,7 @@ public class DemoManager : MonoBehaviour
             initEndCap = false;
         }
         // The list holds 50 points up front so that MakeSpline has room to fill it.
-        mArrowLine = new VectorLine("Line_DemoArrow", new List<Vector3>(50), 30.0f, LineType.Continuous, Joins.Fill);
+        mArrowLine = new VectorLine("Line_DemoArrow", new List<Vector3>(new Vector3[50]), 30.0f, LineType.Continuous, Joins.Fill);
         mArrowLine.endCap = "Line_DemoArrowValue";
 
         mArrowLine.drawDepth = 4;
@@ -80,8 +80,9 @@ public class DemoManager : MonoBehaviour
         {
             return;
         }
-        // Past the last step only the step buttons are refreshed and nothing is drawn.
-        if (mStep >= mParkingDemoArrow.mStepArray.Count)
+        // Past the last step, or on a place-only step, only the step buttons are refreshed and
+        // nothing is drawn.
+        if (mStep > mParkingDemoArrow.mStepArray.Count || ((ArrayList)mParkingDemoArrow.mStepArray[mStep - 1]).Count == 1)
         {
             callback_finishThisStep();
             return;
@@ -269,9 +270,12 @@ public class DemoManager : MonoBehaviour
         }
         else
         {
-            // Going back onto a place-only step leaves the car and the arrow as they are.
+            // Going back onto a place-only step puts the car there and hides the arrow.
             if (mStep1Array.Count == 1)
             {
+                setPlayerPosition((Transform)mStep1Array[0]);
+                mArrowLine.active = false;
+                UIDemoLayer.instance.showStep(mStep);
             }
             else
             {

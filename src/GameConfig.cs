@@ -19,7 +19,7 @@ public struct SceneName
         // "Level01".
         uint realIndex = index + 1;
         // 第12關在 11中出現了
-        if (realIndex > 12)
+        if (realIndex >= 12)
         {
             realIndex = 11;
         }

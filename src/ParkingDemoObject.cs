@@ -261,9 +261,10 @@ public class ParkingDemoObject : MonoBehaviour
         if (trans == null)
         {
 			Debug.LogError("trans = null");
-            if (trans == null)
+            if (!m_bBuffer && countFront == NextStepCount)
             {
-                // With no current checkpoint the list has run out, so the demo ends here.
+                // With no current checkpoint the list has run out, so the demo ends here once the
+                // last stop's step has run.
                 DemoUIManager.instance.OnFinish();
             }
         }
@@ -281,6 +282,7 @@ public class ParkingDemoObject : MonoBehaviour
 				if (m_CarDataCur.nGear != pda.m_Gear || pda.m_ActionType != DemoActionType.Normal || pda.m_Explain)
                 {
 					// 换挡，或者3DLINE， 或者还有提示
+					m_StepType = StepType.Normal;
 					if (m_CarDataCur.nGear != pda.m_Gear)
 					{
                         m_StepType = StepType.GearChange;

@@ -22,7 +22,7 @@ public class ParkingDemoTrigger : MonoBehaviour
 
 	public void OnTriggerEnter (Collider co)
 	{
-		if (m_ParkingDemoTriggerList.curTrans().Equals(gameObject.transform))
+		if (m_ParkingDemoTriggerList.curTrans() == gameObject.transform)
 		{
 			m_Conllider = co;
 		}
@@ -31,7 +31,7 @@ public class ParkingDemoTrigger : MonoBehaviour
 	public void OnTriggerStay (Collider co)
 	{
 		// 只有当前trigger可以触发相应的trigger事件
-		if (m_ParkingDemoTriggerList.curTrans().Equals(gameObject.transform))
+		if (m_ParkingDemoTriggerList.curTrans() == gameObject.transform)
 		{
 			// Set in Stay as well as Enter, so a car already inside when this becomes current
 			// still counts.
@@ -41,7 +41,7 @@ public class ParkingDemoTrigger : MonoBehaviour
 
 	public void OnTriggerExit (Collider co)
 	{
-		if (m_ParkingDemoTriggerList.curTrans().Equals(gameObject.transform))
+		if (m_ParkingDemoTriggerList.curTrans() == gameObject.transform)
 		{
             m_IsTriged = false;
 		}

@@ -130,7 +130,8 @@ public class DemoRulesTests
 	}
 }
 
-// The finish layer's Main menu in a demo (Demo mode) reopens the typical list.
+// The finish layer's Main menu in a demo (Demo mode) reopens the typical list; the run gets there
+// through a checkpoint that only explains (no gear change, line or path) after one with a line.
 public class DemoFinishTests
 {
 	[Fact]
@@ -139,6 +140,8 @@ public class DemoFinishTests
 		HostResult r = HostRun.Run(@"wait 1
 click Canvas/Cover/Typical
 click Canvas/TypicalList/Demo4
+wait 3
+set ParkingDemoTriggerList/4-Straight ParkingDemoAction.m_ActionType Normal
 wait 60
 click DemoUI/FinishLayer/WinBG/ButtonMainMenu
 wait 3

@@ -23,8 +23,9 @@ public class DemoTests
 	}
 
 	// Held at the start while the first explanation runs, then driven through the checkpoints by
-	// the demo's inputs into the bay; pause hides the talking head until Resume; the finish layer
-	// names the demo and Start Test opens the test scene, driven by the keys.
+	// the demo's inputs into the bay, where it stops before the finish; pause hides the talking head
+	// until Resume; the finish layer names the demo and Start Test opens the test scene, driven by
+	// the keys.
 	[Fact]
 	public void ThreeDRunDrivesIntoTheBayThenStartTestOpensTheTest()
 	{
@@ -53,7 +54,7 @@ show PlayerCar(Clone)
 		Has(r, "brakeInput=1 speed=0", "text=\"Drive alongside the space, about half a metre away.\"",
 			"TalkingHead: active=False", "TalkingHead: active=True", "throttleInput=0.3",
 			"text=\"You finished the Parallel parking demo. Now try the test!\"", "text=\"Straight\"",
-			"scene Demo01T:", "throttleInput=-1");
+			"Rigidbody: velocity=(0,0,0)", "scene Demo01T:", "throttleInput=-1");
 		List<float[]> car = Car(r);
 		Assert.True(car[0][1] == 0 && car[1][1] > 0.5f, r.ToString());
 		Assert.True(System.Math.Abs(car[2][0] - 10) < 0.5f && System.Math.Abs(car[2][1] + 1.2f) < 0.5f
@@ -71,8 +72,9 @@ show PlayerCar(Clone)
 	}
 
 	// The space blinks then hides; Next puts the car on each step's marker with its message, the
-	// first visit's 3-2-1 presses Next itself; Next stops at the last step, Pre goes back without
-	// a countdown.
+	// first visit's 3-2-1 presses Next itself, on the marker-only step too; the last step's arrow is
+	// drawn (the buttons wait for it) and Next stops there; Pre goes back onto the marker-only step,
+	// its message, without a countdown.
 	[Fact]
 	public void TwoDStepThroughPutsTheCarOnEachMarker()
 	{
@@ -94,10 +96,20 @@ show DemoUI/DemoLayer/Text2DNextCountDown
 wait 3
 show PlayerCar(Clone)
 show DemoUI/DemoLayer/Message/Text
-wait 8
+wait 2.5
+click DemoUI/DemoLayer/Button2DStepNext
 show PlayerCar(Clone)
+show DemoUI/DemoLayer/Message/Text
+wait 1.5
+show DemoUI/DemoLayer/Text2DNextCountDown
+click DemoUI/DemoLayer/Button2DStepNext
+wait 0.1
+show DemoUI/DemoLayer/Button2DStepPre
+wait 2
+show DemoUI/DemoLayer/Button2DStepPre
 show DemoUI/DemoLayer/Button2DStepNext
 click DemoUI/DemoLayer/Button2DStepPre
+show DemoUI/DemoLayer/Message/Text
 wait 3
 show PlayerCar(Clone)
 show DemoUI/DemoLayer/Text2DNextCountDown
@@ -106,12 +118,15 @@ show DemoUI/DemoLayer/Button2DStepNext
 		Has(r, "ParkingSpaceMark: active=True", "ParkingSpaceMark: active=False", "Button2DStepPre: active=True", "interactable=False",
 			"clicked DemoUI/DemoLayer/Button2DStepNext", "text=\"Drive forward until your shoulder passes the far line of the bay.\"",
 			"Text2DNextCountDown: active=True", "text=\"2\"", "text=\"Stop and shift into reverse.\"",
+			"text=\"Turn the wheel fully toward the bay and back slowly.\"", "Text2DNextCountDown: active=True",
+			"Button2DStepPre: active=True", "interactable=False", "Button2DStepPre: active=True", "interactable=True",
 			"Button2DStepNext: active=True", "interactable=False", "clicked DemoUI/DemoLayer/Button2DStepPre",
-			"Text2DNextCountDown: active=False", "Button2DStepNext: active=True", "interactable=True");
+			"text=\"Turn the wheel fully toward the bay and back slowly.\"", "Text2DNextCountDown: active=False",
+			"Button2DStepNext: active=True", "interactable=True");
 		List<float[]> car = Car(r);
 		Assert.Equal(new[] { 0f, 0f, 0f }, car[0]);
 		Assert.Equal(new[] { 0f, 2.5f, 0f }, car[1]);
 		Assert.Equal(new[] { 9.7f, -1.2f, 270f }, car[2]);
-		Assert.Equal(new[] { 0f, 2.5f, 0f }, car[3]);
+		Assert.Equal(new[] { 9.7f, -1.2f, 270f }, car[3]);
 	}
 }

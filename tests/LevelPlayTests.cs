@@ -229,7 +229,7 @@ show Canvas/Options/Quality
 			"Dropdown: value=1 options=[高画質|低画質] caption=\"低画質\"");
 	}
 
-	// Debug_LevelUp and Next through all twelve levels (the last stays on 12), then Debug_Crash.
+	// Debug_LevelUp and Next through all twelve levels (the twelfth, in Level11's scene, stays there), then Debug_Crash.
 	[Fact]
 	public void DebugButtonsLevelUpAndCrashThroughTheSamePath()
 	{
@@ -245,7 +245,7 @@ click GameUI/FailLayer/WinBG/ButtonMainMenu
 wait 3
 show Canvas/ProveList/11-AButton
 ");
-		InOrder(r, "gameState=LevelUp", "scene Level12", "gameState=LevelUp", "scene Level12", "ImageCrash: active=True",
+		InOrder(r, "gameState=LevelUp", "scene Level11", "gameState=LevelUp", "scene Level11", "ImageCrash: active=True",
 			"gameState=Fail", "ButtonMainMenu: active=True pos", "11-AButton:", "interactable=True");
 		Assert.Equal(12, Regex.Matches(r.Out, "gameState=LevelUp").Count);
 	}

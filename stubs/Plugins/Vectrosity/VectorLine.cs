@@ -49,9 +49,9 @@ namespace Vectrosity {
 		public void Draw3D() { }
 
 		// Fills the line with Catmull-Rom spline points through splinePoints: as many points as the
-		// line holds (or the list was made to hold), at least two.
+		// line holds.
 		public void MakeSpline(Vector3[] splinePoints, bool loop) {
-			int count = points3.Count >= 2 ? points3.Count : Mathf.Max(2, points3.Capacity);
+			int count = points3.Count;
 			int n = splinePoints.Length, sections = loop ? n : n - 1;
 			points3.Clear();
 			for (int i = 0; i < count; i++) {
