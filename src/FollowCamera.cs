@@ -343,7 +343,8 @@ public class FollowCamera : MonoBehaviour
 
     private void On_TouchUp(Gesture gesture)
     {
-        fIndex = -1;
+        if (gesture.fingerIndex == fIndex)
+            fIndex = -1;
     }
 
     private void On_PinchIn(Gesture gesture)

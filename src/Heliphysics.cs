@@ -97,9 +97,9 @@ public class HeliPhysics : MonoBehaviour
         {
             horizontalRotate = 1;
         }
-        // Key-up zeroes the axis even when the opposite key is still held. The held key sets the
-        // axis again on the next step.
-        if (Input.GetKeyUp(KeyCode.J) || Input.GetKeyUp(KeyCode.L))
+        // With neither key held the axis is zero, also when the key-up fell in a frame without a
+        // physics step.
+        if (!Input.GetKey(KeyCode.J) && !Input.GetKey(KeyCode.L))
         {
             horizontalRotate = 0;
         }
@@ -113,7 +113,7 @@ public class HeliPhysics : MonoBehaviour
         {
             beforeAndAfterMove = -1;
         }
-        if (Input.GetKeyUp(KeyCode.I) || Input.GetKeyUp(KeyCode.K))
+        if (!Input.GetKey(KeyCode.I) && !Input.GetKey(KeyCode.K))
         {
             beforeAndAfterMove = 0;
         }
@@ -127,7 +127,7 @@ public class HeliPhysics : MonoBehaviour
         {
             horizontalMove = 1;
         }
-        if (Input.GetKeyUp(KeyCode.A) || Input.GetKeyUp(KeyCode.D))
+        if (!Input.GetKey(KeyCode.A) && !Input.GetKey(KeyCode.D))
         {
             horizontalMove = 0;
         }
@@ -141,7 +141,7 @@ public class HeliPhysics : MonoBehaviour
         {
             upAndDown = -1;
         }
-        if (Input.GetKeyUp(KeyCode.W) || Input.GetKeyUp(KeyCode.S))
+        if (!Input.GetKey(KeyCode.W) && !Input.GetKey(KeyCode.S))
         {
             upAndDown = 0;
         }
@@ -185,9 +185,9 @@ public class HeliPhysics : MonoBehaviour
         	if (upAndDown < 0)
         {
             CurEngineForce -= Time.deltaTime * (MaxEngineForce * 0.15f) * Mathf.Abs(upAndDown);
-            // Descending never drops the force below 70% of the maximum (770). This keeps it above
-            // the 330 take-off threshold, so descending alone never grounds the heli.
-            if (CurEngineForce < (MaxEngineForce * 0.7f))
+            // Airborne, descending never drops the force below 70% of the maximum (770). This keeps
+            // it above the 330 take-off threshold, so descending alone never grounds the heli.
+            if (_takeOff && CurEngineForce < (MaxEngineForce * 0.7f))
             {
                 CurEngineForce = MaxEngineForce * 0.7f;
             }

@@ -264,7 +264,7 @@ public class MyCarPadel : MonoBehaviour {
 
 	void On_TouchUp(Gesture gesture){
 
-		if (isActivated && gesture.fingerIndex == padelFingerIndex) {
+		if (gesture.fingerIndex == padelFingerIndex) {
 			padelFingerIndex = -1;
 			isDraged = false;
 			zengliang2 =0;//reset value

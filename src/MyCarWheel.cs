@@ -8,9 +8,13 @@ public class MyCarWheel : MonoBehaviour {
 	public bool IsEnable{
 		get{return isEnable;}
 		set{isEnable=value;
-		// Disabling centres the wheel and zeroes the output straight away, because LateUpdate
-		// stops running its return to centre.
+		// Disabling centres the wheel (and its steering model) and zeroes the output straight
+		// away, because LateUpdate stops running its return to centre.
 		if(!value){
+			if (SteerWheel!=null)
+			{
+				SteerWheel.Rotate(0, 0, -wheelAngle);
+			}
 			wheelAngle=0;
 			outputValue=0;
 		}
@@ -303,7 +307,7 @@ public class MyCarWheel : MonoBehaviour {
 	/// <param name="gesture">Gesture.</param>
 	void On_TouchUp(Gesture gesture){
 
-		if (isActivated && gesture.fingerIndex == wheelIndex) {
+		if (gesture.fingerIndex == wheelIndex) {
 			wheelIndex = -1;
 			isDraged = false;//if the wheel can be rotated
 

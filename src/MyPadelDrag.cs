@@ -57,6 +57,7 @@ public class MyPadelDrag : MonoBehaviour {
 	float currentScale;//the current drag scale
 	float alltime = 0.5f;//the whole time when the drag ball reduce from the top to the bottom
 	float moveSpeed;//the move speed of the drag ball
+	Rect reservedRect;//the area last reserved in EasyTouch
 
 	void Awake ()
 	{
@@ -153,7 +154,7 @@ public class MyPadelDrag : MonoBehaviour {
 		EasyTouch.On_TouchDown -= new EasyTouch.TouchDownHandler(On_TouchDown);
 		EasyTouch.On_TouchUp -= new EasyTouch.TouchUpHandler(On_TouchUp);
 		if(Application.isPlaying){
-			EasyTouch.RemoveReservedArea(texRect);
+			EasyTouch.RemoveReservedArea(reservedRect);
 		}
 	}
 
@@ -211,7 +212,7 @@ public class MyPadelDrag : MonoBehaviour {
 
 	void On_TouchUp(Gesture gesture){
 
-		if (isActivated && gesture.fingerIndex == padelFingerIndex) {
+		if (gesture.fingerIndex == padelFingerIndex) {
 			padelFingerIndex = -1;
 			isDraged = false;
 			TouchUIManager.Instance().SetThrolleInput(0f);
@@ -281,14 +282,15 @@ public class MyPadelDrag : MonoBehaviour {
 					if(texAlpha<(PlayerControlConfig.minAlpha)){
 						texAlpha = PlayerControlConfig.minAlpha;
 					}
-					// Removing first keeps a single reserved entry as texRect changes size each
-					// frame.
-					EasyTouch.RemoveReservedArea(texRect);
-					EasyTouch.AddReservedArea(texRect);
+					// Removing the rect reserved last keeps a single reserved entry as texRect changes
+					// size each frame.
+					EasyTouch.RemoveReservedArea(reservedRect);
+					reservedRect = texRect;
+					EasyTouch.AddReservedArea(reservedRect);
 				}
 			}else if(Application.isPlaying){
 				texAlpha = PlayerControlConfig.NotActivatedAlpha;
-				EasyTouch.RemoveReservedArea(texRect);
+				EasyTouch.RemoveReservedArea(reservedRect);
 			}
 			
 			if(padelTexture){

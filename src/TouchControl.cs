@@ -90,7 +90,7 @@ public abstract class TouchControl : MonoBehaviour {
 	}
 
 	void On_TouchUp(Gesture gesture){
-		if (isActivated && gesture.fingerIndex == Finger) {
+		if (gesture.fingerIndex == Finger) {
 			Finger = -1;
 			isDraged = false;
 			TouchUp();

@@ -41,16 +41,17 @@ public class CameraReplayTests
 		return s;
 	}
 
-	// Behind the car at 15 m and 30° up, turning with it; a 600 px swipe turns it round, to the
-	// wall's side, which pulls it in front of the wall; pinching zooms only within 10..40; a landing
-	// (the road left) shakes it and plays the tyre sound.
+	// Behind the car at 15 m and 30° up, turning with it; a 600 px swipe turns it round (a finger
+	// lifted off the brake meanwhile does not end it), to the wall's side, which pulls it in front of
+	// the wall; pinching zooms only within 10..40; a landing (the road left) shakes it and plays the
+	// tyre sound.
 	[Fact]
 	public void FollowCameraOrbitsSwipesPinchesAndPullsIn()
 	{
 		string pinchIn = "touch 0 down 100 600\ntouch 1 down 1200 600\ntouch 0 move 600 600\ntouch 1 move 700 600\ntouch 0 up 600 600\ntouch 1 up 700 600\n";
 		string pinchOut = "touch 0 down 600 600\ntouch 1 down 700 600\ntouch 0 move 100 600\ntouch 1 move 1200 600\ntouch 0 up 100 600\ntouch 1 up 1200 600\n";
 		HostResult r = HostRun.Run(Level01 + "key W 1.5\nkey D 0.4\nkey Space 0.7\nwait 1\nshow PlayerCar(Clone)\nshow " + Cam
-			+ "\ntouch 0 down 340 500\ntouch 0 move 640 500\ntouch 0 move 940 500\ntouch 0 up 940 500\nwait 1\nshow " + Cam + "\n"
+			+ "\ntouch 2 down 304 144\ntouch 0 down 340 500\ntouch 0 move 640 500\ntouch 2 up 304 144\ntouch 0 move 940 500\ntouch 0 up 940 500\nwait 1\nshow " + Cam + "\n"
 			+ pinchIn + pinchIn + "show " + Cam + "\n" + pinchOut + pinchOut + "show " + Cam
 			+ "\nset " + Cam + " FollowCamera.bOnRoad false\nwait 0.1\nshow " + Cam + "\nshow SoundControl\n");
 		float[] car = Vec(After(r, "show PlayerCar(Clone)\n"), "pos"), carRot = Vec(After(r, "show PlayerCar(Clone)\n"), "rot");

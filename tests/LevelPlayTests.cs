@@ -117,6 +117,27 @@ show PlayerCar(Clone)
 		Assert.True(c[7][2] == 0 && c[8][2] > 0, "touch brake, gear forward, pedal");
 	}
 
+	// Fingers lifted while their controls are deactivated still let go: the wheel recentres (its
+	// steering model too), brake, pedal and MyPadelDrag drop their finger; MyPadelDrag, deactivated,
+	// leaves no area of its pressed sizes reserved, so a swipe starting there turns the camera; hiding
+	// the wheel while it is turned puts its steering model back.
+	[Fact]
+	public void TouchControlsLetGoOfLiftedFingersAndOfTheirPlaces()
+	{
+		const string c = "PlayerControls(Clone)/";
+		string[] controls = { "MyCarWheel", "MyCarBrake", "MyCarPadel", "MyPadelDrag" };
+		string activated(bool on) => string.Concat(controls.Select(n => "set " + c + n + " " + n + ".isActivated " + on + "\n"));
+		HostResult r = HostRun.Run(Level1 + "new Knob\nset " + c + "MyCarWheel MyCarWheel.SteerWheel Knob\n" + CameraReplayTests.Wheel(0, 3)
+			+ "touch 2 down 304 144\ntouch 4 down 112 300\ncall " + c + "MyPadelDrag setEnable true\ntouch 3 down 672 160\nwait 0.5\n" + activated(false)
+			+ "touch 0 up 1107 146\ntouch 2 up 304 144\ntouch 4 up 112 300\ntouch 3 up 672 160\nwait 1\n" + activated(true)
+			+ string.Concat(controls.Select(n => "show " + c + n + "\n")) + "show Knob\nset " + c + "MyPadelDrag MyPadelDrag.isActivated false\nwait 0.1\n"
+			+ "touch 5 down 672 100\ntouch 5 move 972 100\ntouch 5 up 972 100\nshow PlayerCamera(Clone)\n"
+			+ CameraReplayTests.Wheel(1, 3) + "show Knob\ncall PlayerControls(Clone) SetWheelControlShow false\nshow Knob\n");
+		foreach (string n in controls) Assert.Contains("isDraged=False", string.Join(" ", HostRun.Shown(r.Out, c + n)));
+		InOrder(r, "outputValue=0 ", "Knob: active=True pos=(0,0,0) rot=(0,0,0)", "rotationX=90 rotationY=30",
+			"Knob: active=True pos=(0,0,0) rot=(0,0,13", "Knob: active=True pos=(0,0,0) rot=(0,0,0)");
+	}
+
 	[Fact]
 	public void CountdownRunsOutIntoTheFailLayerAndAsksForAnAd()
 	{

@@ -39,12 +39,12 @@ show Imp");
 	}
 
 	// W adds 935 a second: below the 330 take-off force nothing moves, above it the body climbs;
-	// S from the ground sets the force to its 770 floor, so it takes off downwards; after
-	// OnLevelUp no key is read.
+	// S on the ground leaves the force at 0 (the 770 floor holds only airborne); after OnLevelUp no
+	// key is read.
 	[Theory]
 	[InlineData("key W 0.3", 0, 250, 330)]
 	[InlineData("key W 0.5", 1, 330, 500)]
-	[InlineData("key S 0.5", -1, 770, 1100)]
+	[InlineData("key S 0.5", 0, 0, 0)]
 	[InlineData("call Heli OnLevelUp\nkey W 1", 0, 0, 0)]
 	public void HelicopterTakesOffPastItsThresholdAndStopsAfterLevelUp(string input, int climb, float min, float max)
 	{

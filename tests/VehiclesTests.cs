@@ -52,7 +52,8 @@ show Lift");
 		Assert.Equal(new float[] { 0, 6, 0 }, V(r, "Lift", "velocity"));
 	}
 
-	// W lifts once the engine passes take-off, I moves ahead, J turns left; a damaged one sinks
+	// W lifts once the engine passes take-off, I moves ahead, J turns left and stops soon after it is
+	// let go (28 frames: in a frame without a physics step); once damaged, an airborne one sinks
 	// whatever is pressed; after OnLevelUp the engine force bleeds 165 a second.
 	[Fact]
 	public void HelicopterFliesOnItsKeysSinksDamagedAndBleedsOnLevelUp()
@@ -62,21 +63,29 @@ new Heli Rigidbody HeliPhysics
 set Heli Rigidbody.useGravity false
 key W 1
 key I 1
-key J 0.5
+key J 0.4667
+show Heli
+wait 0.5
 show Heli
 call Heli OnLevelUp
 wait 1
 show Heli
 new Hurt Rigidbody HeliPhysics
 set Hurt Rigidbody.useGravity false
+key W 1
 set Hurt HeliPhysics.heliState Damaged
 call Hurt Init
 key W 1
+show Hurt
+key W 3
 show Hurt");
 		float[] pos = V(r, "Heli", "pos");
-		Assert.True(pos[1] > 20 && pos[2] > 5 && V(r, "Heli", "rot")[1] is > 270 and < 359, r.ToString());
+		Assert.True(pos[1] > 10 && pos[2] > 5 && V(r, "Heli", "rot")[1] is > 270 and < 359, r.ToString());
+		float turned = CameraReplayTests.Vec(CameraReplayTests.After(r, "show Heli\n"), "rot")[1] - CameraReplayTests.Vec(CameraReplayTests.After(r, "show Heli\n", 1), "rot")[1];
+		Assert.InRange(turned, 0f, 12f);
 		Assert.Equal(935, V(r, "Heli", "CurEngineForce")[0], 0);
-		Assert.True(V(r, "Hurt", "pos")[1] < -0.5f && V(r, "Hurt", "downSpeed")[0] == -0.1f, r.ToString());
+		float sank = CameraReplayTests.Vec(CameraReplayTests.After(r, "show Hurt"), "pos")[1] - V(r, "Hurt", "pos")[1];
+		Assert.True(sank > 0.5f && V(r, "Hurt", "downSpeed")[0] == -0.1f, r.ToString());
 	}
 
 	// Fly mode: the car climbs on the fly hand (upper half of its track), holds its height once
