@@ -265,6 +265,8 @@ public class Player : MonoBehaviour {
 	/// 演示动画时，也不允许自身汽车进行透明处理
 	/// </summary>
 	void FixedUpdate(){
+		// After LaunchReplay or GameLevelUp the car is destroyed: nothing to drive, record or fade.
+		if(!m_PlayerCar) return;
 		// The controls' steer, throttle (signed by the gear), brake and gear drive the car.
 		if (PlayerCarAxles && controlManager) {
 			AutoMaticState gear = controlManager.getGearInput();

@@ -64,19 +64,16 @@ public class PlayerCarCollision : MonoBehaviour
 
     private void OnCollisionExit(Collision collision)
     {
-        if (collision.contacts.Length > 0)
+        // An exit carries no contact points, so only the other object is known here.
+        if (collision.gameObject.layer == LayerMask.NameToLayer("NoCrash"))
         {
-            if (collision.contacts[0].otherCollider.gameObject.layer == LayerMask.NameToLayer("NoCrash"))
-            {
-                return;
-            }
-            // Exit and stay skip only NoCrash, not Trigger, ParkingSpace or chassis contacts as
-            // enter does.
-            if (collision.contacts[0].thisCollider.gameObject.layer != LayerMask.NameToLayer("Wheel") &&
-                collision.contacts[0].otherCollider.gameObject.layer != LayerMask.NameToLayer("PlayerCar"))
-            {
-                Player.Instance().OnPlayerCarCollisionExit();
-            }
+            return;
+        }
+        // Exit and stay skip only NoCrash, not Trigger, ParkingSpace or chassis contacts as
+        // enter does.
+        if (collision.gameObject.layer != LayerMask.NameToLayer("PlayerCar"))
+        {
+            Player.Instance().OnPlayerCarCollisionExit();
         }
     }
 

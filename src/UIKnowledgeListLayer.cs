@@ -130,7 +130,10 @@ public class UIKnowledgeListLayer : UIBaseLayer
 		}
 		// Each topic row is 120 units high, so 5 topics give a 600-unit content height.
 		this.m_Grid.sizeDelta = new Vector2(this.m_Grid.sizeDelta.x, (float)(directories.Length * 120));
-		this.OnClickDirectorysA(0);
+		if (this.m_ArrayListA.Count > 0)
+		{
+			this.OnClickDirectorysA(0);
+		}
 	}
 
 	private UIKnowledgeListButton CreateButtonItem(int index)

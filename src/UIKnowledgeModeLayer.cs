@@ -141,7 +141,8 @@ public class UIKnowledgeModeLayer : UIBaseLayer
 
 	/// <summary>
 	/// m_bFinish limits the list build to once per showing; showLayerFinish clears it. Without
-	/// knowledge/data, the layer is reset through showLayerFinish instead.
+	/// knowledge/data, the layer is reset through showLayerFinish instead (one more check) and stays
+	/// finished, so a check with nothing to download does not start the next one.
 	/// </summary>
 	public void downloadFinish()
 	{
@@ -159,6 +160,7 @@ public class UIKnowledgeModeLayer : UIBaseLayer
 		}))
 		{
 			this.showLayerFinish();
+			this.m_bFinish = true;
 			return;
 		}
 		if (!KnowledgeFile.Exists(new object[]
@@ -168,6 +170,7 @@ public class UIKnowledgeModeLayer : UIBaseLayer
 		}))
 		{
 			this.showLayerFinish();
+			this.m_bFinish = true;
 			return;
 		}
 		DirectoryInfo[] directories = KnowledgeFile.GetDirectories(new object[]

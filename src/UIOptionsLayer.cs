@@ -89,8 +89,10 @@ public class UIOptionsLayer : UIBaseLayer {
             }
         }
         Localization.language = currentLanguage;
-        m_DropdownLanguage.value = tmplan;
+        // Set while the listener is off: ClearOptions put the value at 0, and this change must not
+        // run the language change (and this method) again.
         m_DropdownLanguage.onValueChanged.RemoveListener(onClickDropdownLanguage);
+        m_DropdownLanguage.value = tmplan;
         m_DropdownLanguage.onValueChanged.AddListener(onClickDropdownLanguage);
         m_DropdownLanguage.captionText.text = Localization.Get("Language");
 

@@ -75,8 +75,10 @@ public class UIPauseLayer : MonoBehaviour {
         }
         Localization.language = currLanguage;
 
-        m_DropdownLanguage.value = dropdownIndex;
+        // Set while the listener is off: ClearOptions put the value at 0, and this change must not
+        // run the language change (and this method) again.
         m_DropdownLanguage.onValueChanged.RemoveListener(onClickDropdownLanguage);
+        m_DropdownLanguage.value = dropdownIndex;
         m_DropdownLanguage.onValueChanged.AddListener(onClickDropdownLanguage);
         m_DropdownLanguage.captionText.text = Localization.Get("Language");
     }

@@ -30,6 +30,8 @@ public class UITeachACar : MonoBehaviour {
 
         //posistion
         mWheel_FL.transform.position = carcontroller.mWheel_FL.transform.position;
-        mWheel_FR.transform.rotation = carcontroller.mWheel_FL.transform.rotation;
+        mWheel_FL.transform.rotation = carcontroller.mWheel_FL.transform.rotation;
+        mWheel_FR.transform.position = carcontroller.mWheel_FR.transform.position;
+        mWheel_FR.transform.rotation = carcontroller.mWheel_FR.transform.rotation;
     }
 }

@@ -87,8 +87,10 @@ show Canvas/KnowledgeMode/Topic3
 		Assert.True(missing == null, "missing \"" + missing + "\" in:\n" + r);
 		Assert.Equal(2, Count(r.Err, "ExtraData")); // the bundled copy at the start, the download once
 
-		// A sub-topic with no articles, then a second start: nothing new, so the topics are listed at once.
+		// A sub-topic with no articles and a topic with no sub-topics, then a second start: nothing new,
+		// so the topics are listed at once.
 		Directory.CreateDirectory(Path.Combine(r.DataDir, "vercache/knowledge/data/chinese/03_安全驾驶/03_空"));
+		Directory.CreateDirectory(Path.Combine(r.DataDir, "vercache/knowledge/data/chinese/04_空"));
 		r = HostRun.Run(@"
 wait 0.5
 click Canvas/Cover/Knowledge
@@ -110,6 +112,10 @@ click Canvas/KnowledgeList/Topics/Grid/#3
 show Canvas/KnowledgeList/Article0
 click Canvas/KnowledgeList/Return
 show Canvas/KnowledgeMode
+wait 1
+click Canvas/KnowledgeMode/Topic3
+show Canvas/KnowledgeList/Topics/Grid/#1
+click Canvas/KnowledgeList/Return
 click Canvas/KnowledgeMode/Return
 show Canvas/Cover
 ", r.DataDir, server: server.Url);
@@ -117,9 +123,16 @@ show Canvas/Cover
 			"Item(Clone),Item(Clone),Item(Clone)", "size=(0,360)", "#1/Selected: active=True", "text=\"安全带\"",
 			"#2/Selected: active=False", "text=\"系好安全带\"", "Article1: active=False", "clicked Canvas/KnowledgeList/Article0",
 			"Content: active=True", "text=\"发动车辆前系好安全带", "text=\"保持车距\"", "Article0: active=False",
-			"clicked Canvas/KnowledgeList/Return", "Canvas/KnowledgeMode: active=True", "Canvas/Cover: active=True");
+			"clicked Canvas/KnowledgeList/Return", "Canvas/KnowledgeMode: active=True", "clicked Canvas/KnowledgeMode/Topic3",
+			"#1: active=False", "Canvas/Cover: active=True");
 		Assert.True(missing == null, "missing \"" + missing + "\" in:\n" + r);
 		Assert.DoesNotContain("下载中", r.Out);
+		Assert.DoesNotContain("Exception", r.Err);
 		Assert.Equal(0, Count(r.Err, "ExtraData"));
+
+		// Without the unpacked data and nothing new, the screen settles on the latest version.
+		Directory.Delete(Path.Combine(r.DataDir, "vercache/knowledge/data"), true);
+		r = HostRun.Run("wait 0.5\nclick Canvas/Cover/Knowledge\nwait 2\nshow Canvas/KnowledgeMode/Message\n", r.DataDir, server: server.Url);
+		Assert.True(HostRun.MissingInOrder(r.Out, "text=\"最新版本！\"") == null, r.ToString());
 	}
 }

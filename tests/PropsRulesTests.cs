@@ -76,8 +76,8 @@ public class PropsRulesTests
 		else Assert.True(stillBefore < 0, "went back");
 	}
 
-	// Entering a WayPoint of its route sets the car's speed limit for its mode and the wait (braked);
-	// a GoBack point reverses it; a point of another route changes nothing.
+	// Entering a WayPoint of its route sets the car's speed limit for its mode and the wait (braked,
+	// released after it); a GoBack point reverses it; a point of another route changes nothing.
 	[Theory]
 	[InlineData("Drive")]
 	[InlineData("GoBack")]
@@ -102,6 +102,7 @@ public class PropsRulesTests
 		Assert.Equal(point == "other route" ? 0 : 1, vc.brakeInput);
 		Run(2);
 		Assert.Equal(point == "GoBack" ? -1 : 1, vc.throttleInput);
+		Assert.Equal(0, vc.brakeInput);
 	}
 
 	// The car brakes for a solid box on its DetectionLayer ahead, not for a trigger there nor a box on
@@ -124,8 +125,8 @@ public class PropsRulesTests
 		Assert.Equal(brakes ? 1 : 0, vc.brakeInput);
 	}
 
-	// In fixedDriver mode it drives to the point not flagged isFront, reverses to the flagged one, and
-	// forward again.
+	// In fixedDriver mode it drives to the point not flagged isFront, reverses to the flagged one (a
+	// little off to one side: a small correction keeps it near the line), and forward again.
 	[Fact]
 	public void FixedDriverShuttlesBetweenItsPoints()
 	{
@@ -137,7 +138,7 @@ public class PropsRulesTests
 			ai.AICarMode = CarMode.fixedDriver;
 			ai.waypoints_Transform = new GameObject("WayPoints").transform;
 			for (int i = 0; i < 2; i++) {
-				GameObject p = At("BF" + i, ai.waypoints_Transform, 0, 1, i == 0 ? 12 : -12);
+				GameObject p = At("BF" + i, ai.waypoints_Transform, i == 0 ? 0 : -1.5f, 1, i == 0 ? 12 : -12);
 				p.transform.localScale = new Vector3(4, 2, 4);
 				Mesh(p);
 				CarBF bf = p.AddComponent<CarBF>();
@@ -147,11 +148,14 @@ public class PropsRulesTests
 		});
 		// Turns: past +8 (0), past -8 (1), past +8 again (2).
 		int turns = 0;
+		float off = 0;
 		for (int i = 0; i < 1200 && turns < 3; i++) {
 			EngineHost.Frame();
 			if (turns % 2 == 0 ? ai.transform.position.z > 8 : ai.transform.position.z < -8) turns++;
+			off = Math.Max(off, Math.Abs(ai.transform.position.x));
 		}
 		Assert.Equal(3, turns);
+		Assert.True(off < 2.5f, "off the line by " + off);
 	}
 
 	// The rear radar gives the nearest of its three rays' hits (left, centre or right), else infinity.

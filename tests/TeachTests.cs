@@ -141,8 +141,9 @@ show Canvas/Cover
 	public void Lesson2ShowsAGhostAndSlowsTimeWhileItShows()
 	{
 		HostResult r = Lesson(2, "wait 4\nshow Canvas/TeachLayer/Shadows/Shadow0\nwait 1\nshow " + Car
-			+ "\nshow Canvas/TeachLayer/Shadows/Shadow0\nwait 0.5\nshow " + Car + "\n");
-		Has(r, "Shadow0: active=False", "Shadow0: active=True");
+			+ "\nshow Canvas/TeachLayer/Shadows/Shadow0\nshow Canvas/TeachLayer/Shadows/Shadow0/Wheel_FL\nwait 0.5\nshow " + Car + "\n");
+		// The ghost's front wheels are turned as the car's (35°).
+		Has(r, "Shadow0: active=False", "Shadow0: active=True", "Shadow0/Wheel_FL: active=True pos=(0,0,0) rot=(0,0,35)");
 		List<float[]> p = Poses(r);
 		// Full speed turns the car 28 degrees in 0.5 s; at time scale 0.4 about 11.
 		Assert.InRange(p[0][2] - p[1][2], 8f, 15f);

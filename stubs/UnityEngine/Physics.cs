@@ -165,7 +165,8 @@ namespace UnityEngine {
 		static void Raise(Collider self, Collider other, string msg, Pair p) {
 			if (self == null || !self.gameObject.activeInHierarchy) return;
 			object arg = other;
-			if (!p.trigger) arg = new Collision { gameObject = other.gameObject, contacts = new[] { new ContactPoint { point = p.point, thisCollider = self, otherCollider = other } } };
+			// As in Unity, an exit carries no contact points.
+			if (!p.trigger) arg = new Collision { gameObject = other.gameObject, contacts = msg == "OnCollisionExit" ? new ContactPoint[0] : new[] { new ContactPoint { point = p.point, thisCollider = self, otherCollider = other } } };
 			Engine.Message(self.gameObject, msg, arg);
 			var rb = self.attachedRigidbody;
 			if (rb != null && !ReferenceEquals(rb.gameObject, self.gameObject)) Engine.Message(rb.gameObject, msg, arg);

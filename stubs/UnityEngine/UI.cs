@@ -47,7 +47,8 @@ namespace UnityEngine.UI {
 				onValueChanged.Invoke(current);
 			}
 		}
-		public void ClearOptions() { options.Clear(); RefreshShownValue(); }
+		// As in Unity, clearing the options puts the value back to 0 without raising onValueChanged.
+		public void ClearOptions() { options.Clear(); current = 0; RefreshShownValue(); }
 		void RefreshShownValue() {
 			if (captionText != null) captionText.text = current < options.Count ? options[current].text ?? "" : "";
 		}
