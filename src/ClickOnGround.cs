@@ -19,7 +19,7 @@ public class ClickOnGround : MonoBehaviour {
             normalPositions[i] = m_Plane[i].localPosition;
             // Each target is the rest position pushed distance units along the plane's forward
             // direction.
-            ToLocalPositions[i] = m_Plane[i].localPosition + m_Plane[i].transform.forward.normalized * distance;
+            ToLocalPositions[i] = m_Plane[i].localPosition + m_Plane[i].localRotation * Vector3.forward * distance;
             Debug.Log("ToLocalPositions[" + i + "] = " + ToLocalPositions[i]);
         }
             

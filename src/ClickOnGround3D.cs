@@ -40,7 +40,7 @@ public class ClickOnGround3D : MonoBehaviour
         if (isStart)
         {
             liveTimeTemp += Time.deltaTime;
-            Arrow.Rotate(0, 180f * Time.deltaTime, 0);
+            Arrow.Rotate(0, angleSpeed * Time.deltaTime, 0);
             if (isToSmall)
             {
                 currentScale = Mathf.MoveTowards(currentScale, minScale, moveSpeed * Time.deltaTime);
@@ -75,6 +75,7 @@ public class ClickOnGround3D : MonoBehaviour
         this.transform.position = new Vector3(position.x, position.y + 0.01f, position.z);
         liveTimeTemp = 0;
         isToSmall = true;
+        currentScale = maxScale;
         Plane.transform.localScale = new Vector3(maxScale, maxScale, maxScale); ;
         isStart = true;
         Arrow.GetComponent<Renderer>().enabled = true;

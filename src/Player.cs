@@ -309,7 +309,7 @@ public class Player : MonoBehaviour {
 	/// <param name="b">If set to <c>true</c> b.</param>
 	public void SetPlayerCarAlpha(bool b){
 		// Every slot of every renderer gets a fresh copy of the alpha material; the originals
-		// saved by InitMaterials are restored when turning off.
+		// saved by InitMaterials are restored when turning off, and the copies destroyed.
 		if(b){
 			for(int i=0; i< renders.Length; i++){
 				Material[] materialArray = new Material[renders[i].materials.Length];
@@ -322,6 +322,7 @@ public class Player : MonoBehaviour {
 			for(int i=0; i< renders.Length; i++){
 				// Indexes match only while the renderer list is the one captured by InitMaterials
 				// for this car.
+				foreach (Material copy in renders[i].materials) Destroy(copy);
 				renders[i].materials = materials[i];
 			}
 		}

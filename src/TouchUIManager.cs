@@ -161,9 +161,6 @@ public class TouchUIManager : MonoBehaviour
 
         playerControlDirectionTemp = PlayerControlConfig.playerControlDirection;
         playerControlMode = PlayerControlConfig.playerControlMode;
-        // This subscription and the one in OnEnable both run on first activation, so OnChangeGear
-        // is registered twice. Each removal takes out only one of them.
-        MyCarGear.On_ChangeGear += new MyCarGear.ChangeGearHandler(OnChangeGear);
 		
 	}
 

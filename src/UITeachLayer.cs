@@ -742,6 +742,11 @@ public class UITeachLayer : MonoBehaviour {
 
         this.m_CircularWheelBL.gameObject.SetActive(false);
         this.m_CircularBodyFR.gameObject.SetActive(false);
+        // A crash tween left by leaving its demo mid-crash would block that demo's next crash.
+        foreach (Image crash in new Image[] { m_ImageCrash3, m_ImageCrash7, m_ImageCrash8, m_ImageCrash9 })
+        {
+            Destroy(crash.GetComponent<TweenScale>());
+        }
 
 
 		// The caption key is "Teach_" plus the index, for example "Teach_7".
@@ -764,6 +769,7 @@ public class UITeachLayer : MonoBehaviour {
                 this.m_TurnSpeed = 1f;
                 break;
             case 1:
+                m_ChangeDirection = false;
                 m_CarController.speed = SPEED;
                 m_CarController.turn = 35f;
 

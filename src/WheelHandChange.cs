@@ -48,14 +48,14 @@ public class WheelHandChange : MonoBehaviour
 
     /// <summary>
     /// Input is clamped to ±1.5 and scaled to ±1, e.g. 1.5 gives 1 and -0.75 gives -0.5. Direction
-    /// is Right only when the clamped value is above the current target; an equal value counts as
+    /// is Right only when the scaled value is above the current target; an equal value counts as
     /// Left.
     /// </summary>
     public void SetSteerValue(float value)
     {
         if (value < -1.5f) value = -1.5f;
         if (value > 1.5f) value = 1.5f;
-        if(value > steerToValue)
+        if(value / 1.5f > steerToValue)
         {
             m_rotateDirection = RotateDirection.Right;
         }else m_rotateDirection = RotateDirection.Left;
