@@ -319,9 +319,9 @@ public class AICarController : MonoBehaviour
                 }
                 else
                 {
-                    // The offset is taken from ±180 on its own side, so a point almost straight behind
-                    // gives a small correction. Here steerInput is not clamped, so it can go beyond
-                    // -1..1 when the rear point is far off the car's rear axis.
+                    // The offset is taken from ±180 on its own side, so a point almost straight
+                    // behind gives a small correction. Here steerInput is not clamped, so it can go
+                    // beyond -1..1 when the rear point is far off the car's rear axis.
                     currentVehicleController.steerInput = ((directionOffset < 0 ? -180 : 180) - directionOffset) / currentVehicleController.maxSteerAngle;
                     currentVehicleController.brakeInput = 0;
                     currentVehicleController.throttleInput = -1f;
