@@ -305,7 +305,7 @@ public class AICarController : MonoBehaviour
                 }
                 else
                 {
-                    waypoint = breakPoint;
+                    waypoint = backPoint;
                 }
 
                 directionMode.LookAt(waypoint);
@@ -486,7 +486,7 @@ public class AICarController : MonoBehaviour
     }
 
     private Transform frontPoint;
-    private Transform breakPoint;
+    private Transform backPoint;
     void setBFPoint(Transform waypointNode)
     {
         if (!waypointNode)
@@ -506,11 +506,10 @@ public class AICarController : MonoBehaviour
         {
             Transform child = waypointNode.GetChild(i);
             CarBF carBFcomponent = child.GetComponent<CarBF>();
-            // Children flagged isFront are stored as breakPoint and the others as frontPoint; the
-            // names are kept as they stand.
+            // A child flagged isFront is the back point: reaching it sends the car forward again.
             if (carBFcomponent.isFront)
             {
-                breakPoint = child;
+                backPoint = child;
             }
             else
             {

@@ -22,7 +22,7 @@ public class AIWayPoint : MonoBehaviour
 		
 		if (useTrigger)
 		{
-			BoxCollider tempCollider = (BoxCollider)gameObject.AddComponent<BoxCollider>();
+			BoxCollider tempCollider = gameObject.AddComponent<BoxCollider>();
 			tempCollider.isTrigger = true;
 		}
 	}

@@ -12,7 +12,7 @@ public class CarBF : MonoBehaviour {
 
         if (useTrigger)
         {
-            BoxCollider tempCollider = (BoxCollider)gameObject.AddComponent<BoxCollider>();
+            BoxCollider tempCollider = gameObject.AddComponent<BoxCollider>();
             tempCollider.isTrigger = true;
         }
     }

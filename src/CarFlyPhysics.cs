@@ -111,7 +111,7 @@ public class CarFlyPhysics : MonoBehaviour
         if (angularSpeed != 0 && v != 0)
         {
             // Turn radius from angular speed in degrees per second: r = v / (ω·π/180).
-            r = 360 / angularSpeed * velocity / (2 * (float)Mathf.PI);
+            r = 360 / angularSpeed * velocity / (2 * Mathf.PI);
             f = m * v * v / r;
         }
         else
@@ -142,9 +142,9 @@ public class CarFlyPhysics : MonoBehaviour
         hingeJoint.limits = jointLimits;
     }
 
-    public void SetLinkCar(Transform _carMode)
+    public void SetLinkCar(Transform car)
     {
-        PlayerCar = _carMode;
+        PlayerCar = car;
     }
 
     public void ChangePlayerControlMode()

@@ -76,7 +76,7 @@ public class ClickOnGround3D : MonoBehaviour
         liveTimeTemp = 0;
         isToSmall = true;
         currentScale = maxScale;
-        Plane.transform.localScale = new Vector3(maxScale, maxScale, maxScale); ;
+        Plane.transform.localScale = new Vector3(maxScale, maxScale, maxScale);
         isStart = true;
         Arrow.GetComponent<Renderer>().enabled = true;
         Plane.GetComponent<Renderer>().enabled = true;

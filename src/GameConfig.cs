@@ -31,14 +31,12 @@ public struct SceneName
 
     public static string DemoName(uint index)
     {
-        uint realIndex = index;
-        return nDemo + realIndex.ToString("D2");
+        return nDemo + index.ToString("D2");
     }
 
 	public static string DemoTestName(uint index)
 	{
-		uint realIndex = index;
-		return nDemo + realIndex.ToString("D2") + "T";
+		return nDemo + index.ToString("D2") + "T";
 	}
 }
 

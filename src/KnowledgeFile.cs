@@ -21,28 +21,28 @@ public class KnowledgeFile
 
 	public static bool Exists(params object[] folders)
 	{
-		string text = Application.persistentDataPath + "/vercache";
+		string path = Application.persistentDataPath + "/vercache";
 		if (folders != null)
 		{
-			foreach (object obj in folders)
+			foreach (object folder in folders)
 			{
-				text = text + "/" + ((string)obj).ToLower();
+				path = path + "/" + ((string)folder).ToLower();
 			}
 		}
-		return Directory.Exists(text);
+		return Directory.Exists(path);
 	}
 
 	public static DirectoryInfo[] GetDirectories(params object[] folders)
 	{
-		string text = Application.persistentDataPath + "/vercache";
+		string path = Application.persistentDataPath + "/vercache";
 		if (folders != null)
 		{
-			foreach (object obj in folders)
+			foreach (object folder in folders)
 			{
-				text = text + "/" + ((string)obj).ToLower();
+				path = path + "/" + ((string)folder).ToLower();
 			}
 		}
-		DirectoryInfo directoryInfo = new DirectoryInfo(text);
+		DirectoryInfo directoryInfo = new DirectoryInfo(path);
 		// A missing folder gives an empty array instead of an exception, so callers can loop
 		// without checking Exists first.
 		if (!directoryInfo.Exists)
@@ -54,15 +54,15 @@ public class KnowledgeFile
 
 	public static FileInfo[] GetFiles(params object[] folders)
 	{
-		string text = Application.persistentDataPath + "/vercache";
+		string path = Application.persistentDataPath + "/vercache";
 		if (folders != null)
 		{
-			foreach (object obj in folders)
+			foreach (object folder in folders)
 			{
-				text = text + "/" + ((string)obj).ToLower();
+				path = path + "/" + ((string)folder).ToLower();
 			}
 		}
-		DirectoryInfo directoryInfo = new DirectoryInfo(text);
+		DirectoryInfo directoryInfo = new DirectoryInfo(path);
 		if (!directoryInfo.Exists)
 		{
 			return new FileInfo[0];
@@ -72,23 +72,22 @@ public class KnowledgeFile
 
 	public static string LoadFile(params object[] folders)
 	{
-		string text = Application.persistentDataPath + "/vercache";
+		string path = Application.persistentDataPath + "/vercache";
 		if (folders != null)
 		{
-			foreach (object obj in folders)
+			foreach (object folder in folders)
 			{
-				text = text + "/" + ((string)obj).ToLower();
+				path = path + "/" + ((string)folder).ToLower();
 			}
 		}
 		// Unlike the listing helpers, a missing file throws here.
-		string result = File.ReadAllText(text);
-		return result;
+		return File.ReadAllText(path);
 	}
 
 	public static void ClearKnowledgeCache()
 	{
-		string text = Application.persistentDataPath + "/vercache";
-		DirectoryInfo directoryInfo = new DirectoryInfo(text);
+		string path = Application.persistentDataPath + "/vercache";
+		DirectoryInfo directoryInfo = new DirectoryInfo(path);
 		directoryInfo.Delete(true);
 	}
 
@@ -98,24 +97,24 @@ public class KnowledgeFile
 	/// </summary>
 	public static void CopyKnowledge()
 	{
-		string text = Application.persistentDataPath + "/vercache";
-		string text2 = Application.streamingAssetsPath + "/knowledge";
-		if (!Directory.Exists(text2))
+		string cachePath = Application.persistentDataPath + "/vercache";
+		string knowledgePath = Application.streamingAssetsPath + "/knowledge";
+		if (!Directory.Exists(knowledgePath))
 		{
 			XQDebug.logError("没有备用知识点: knowledgePath");
 			return;
 		}
-		if (!File.Exists(text2 + "/knowledge/data.upk"))
+		if (!File.Exists(knowledgePath + "/knowledge/data.upk"))
 		{
-			XQDebug.logError("没有备用知识点: " + text2 + "/knowledge/data.upk");
+			XQDebug.logError("没有备用知识点: " + knowledgePath + "/knowledge/data.upk");
 			return;
 		}
-		if (Directory.Exists(text))
+		if (Directory.Exists(cachePath))
 		{
 			XQDebug.logError("已经有缓存文件夹");
 			return;
 		}
-		KnowledgeFile.CopyDir(text2, text, true);
+		KnowledgeFile.CopyDir(knowledgePath, cachePath, true);
 		KnowledgeFile.ExtraData(new object[]
 		{
 			"knowledge",
@@ -140,30 +139,30 @@ public class KnowledgeFile
 			Directory.CreateDirectory(toDir);
 		}
 		string[] files = Directory.GetFiles(fromDir);
-		foreach (string text in files)
+		foreach (string file in files)
 		{
-			if (!text.EndsWith(".meta"))
+			if (!file.EndsWith(".meta"))
 			{
-				if (!text.EndsWith(".exe"))
+				if (!file.EndsWith(".exe"))
 				{
-					string fileName = Path.GetFileName(text);
+					string fileName = Path.GetFileName(file);
 					if (fileName.Equals("allver.ver.txt"))
 					{
 						fileName = "vercache.ver.txt";
 					}
 					// Only the name is lowercased, not the whole path (persistentDataPath may hold capitals).
-					string text2 = Path.Combine(toDir, lower ? fileName.ToLower() : fileName);
+					string toFile = Path.Combine(toDir, lower ? fileName.ToLower() : fileName);
 					// File.Copy without overwrite throws if the target already exists.
-					File.Copy(text, text2);
+					File.Copy(file, toFile);
 				}
 			}
 		}
 		string[] directories = Directory.GetDirectories(fromDir);
-		foreach (string text3 in directories)
+		foreach (string dir in directories)
 		{
-			string fileName2 = Path.GetFileName(text3);
-			string text4 = Path.Combine(toDir, lower ? fileName2.ToLower() : fileName2);
-			KnowledgeFile.CopyDir(text3, text4, false);
+			string dirName = Path.GetFileName(dir);
+			string toSubDir = Path.Combine(toDir, lower ? dirName.ToLower() : dirName);
+			KnowledgeFile.CopyDir(dir, toSubDir, false);
 		}
 	}
 
@@ -183,20 +182,20 @@ public class KnowledgeFile
 	public static void ExtraData(params object[] folders)
 	{
 		Debug.LogError("ExtraData");
-		string text = Application.persistentDataPath + "/vercache";
+		string path = Application.persistentDataPath + "/vercache";
 		if (folders != null)
 		{
-			foreach (object obj in folders)
+			foreach (object folder in folders)
 			{
-				text = text + "/" + ((string)obj).ToLower();
+				path = path + "/" + ((string)folder).ToLower();
 			}
 		}
-		string text2 = text + ".upk";
-		KnowledgeFile.DeleteDir(text);
-		Directory.CreateDirectory(text);
+		string upkPath = path + ".upk";
+		KnowledgeFile.DeleteDir(path);
+		Directory.CreateDirectory(path);
 		try
 		{
-			UPKDeCompress.ExtraUPK(text2, text);
+			UPKDeCompress.ExtraUPK(upkPath, path);
 		}
 		catch (Exception e)
 		{

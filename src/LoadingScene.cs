@@ -16,7 +16,7 @@ public class LoadingScene : MonoBehaviour
     {
         // Scene names containing "Level" or "Demo" load additively on top of LevelBase; anything
         // else replaces the scene.
-        if (curScene.Contains("Level") || curScene.Contains("Demo")) {
+        if (curScene.Contains(SceneName.nGame) || curScene.Contains(SceneName.nDemo)) {
             isMulti = true;
         } else {
             isMulti = false;
@@ -56,7 +56,7 @@ public class LoadingScene : MonoBehaviour
                 // Cleared first so this branch runs once; LevelBase becomes the active scene
                 // before the level itself loads additively.
                 isMulti = false;//处理基础场景已加载完毕，再加载关卡节点
-                Scene _scene = SceneManager.GetSceneByName("LevelBase");
+                Scene _scene = SceneManager.GetSceneByName(SceneName.nLevelBase);
                 SceneManager.SetActiveScene(_scene);
                 StartCoroutine(loadMulti_Level());
             }
@@ -66,7 +66,7 @@ public class LoadingScene : MonoBehaviour
             } else {
                 // Runs each frame once the load is done; LoadingScene must still be loaded for
                 // this to succeed.
-                SceneManager.UnloadScene("LoadingScene");
+                SceneManager.UnloadScene(SceneName.nLoading);
             }
         }
     }
@@ -80,7 +80,7 @@ public class LoadingScene : MonoBehaviour
 
     //多场景加载-基类
     IEnumerator loadMulti_Base() {
-        m_Async = SceneManager.LoadSceneAsync("LevelBase", LoadSceneMode.Additive);
+        m_Async = SceneManager.LoadSceneAsync(SceneName.nLevelBase, LoadSceneMode.Additive);
         yield return m_Async;
     }
 

@@ -44,9 +44,9 @@ public class MainUIManager : MonoBehaviour {
     /// These are static, so they survive a scene reload. Init then reopens whatever layer was
     /// current when the menu scene was left.
     /// </summary>
-    private static UIState g_lastUIState = 0;
+    private static UIState g_lastUIState = UIState.Cover;
 
-    private static UIState g_UIState = 0;
+    private static UIState g_UIState = UIState.Cover;
     
     public static UIState uiState
     {

@@ -40,16 +40,16 @@ public class UIKnowledgeContentLayer : UIBaseLayer
 	/// </summary>
 	public void onClickList(GameObject obj)
 	{
-		int num = 0;
+		int index = 0;
 		foreach (Button button in this.m_ButtonList)
 		{
 			if (button.gameObject.Equals(obj))
 			{
 				break;
 			}
-			num++;
+			index++;
 		}
-		GameConfig.nTeachIndex = num;
+		GameConfig.nTeachIndex = index;
 		GameConfig.nGameMode = GameMode.Demo;
 		GameTools.LoadLevel(SceneName.DemoName((uint)GameConfig.nTeachIndex), MainUIManager.UIState.Cover);
 	}

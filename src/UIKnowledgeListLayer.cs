@@ -55,14 +55,14 @@ public class UIKnowledgeListLayer : UIBaseLayer
 				button.gameObject.SetActive(false);
 			}
 		}
-		int num = 0;
+		int index = 0;
 		foreach (Button button2 in this.m_ButtonList)
 		{
 			if (button2.gameObject.Equals(obj))
 			{
 				break;
 			}
-			num++;
+			index++;
 		}
 		string str = KnowledgeFile.LoadFile(new object[]
 		{
@@ -71,7 +71,7 @@ public class UIKnowledgeListLayer : UIBaseLayer
 			GameConfig.nLanguageOfKnowledge.ToString().ToLower(),
 			UIKnowledgeListLayer.FOLDER,
 			(string)this.m_ArrayListA[this.m_SelectedDirectoryA],
-			(string)this.m_ArrayListB[num]
+			(string)this.m_ArrayListB[index]
 		});
 		this.m_TextContext.gameObject.SetActive(true);
 		this.m_TextContext.text = str;
@@ -103,12 +103,12 @@ public class UIKnowledgeListLayer : UIBaseLayer
 		this.m_ArrayListA.Sort();
 		// Looping over the larger count lets buttons left from an earlier language or folder be
 		// hidden.
-		int num = Math.Max(this.m_ArrayListA.Count, this.m_ArrayListButton.Count);
-		if (num == 0)
+		int rowCount = Math.Max(this.m_ArrayListA.Count, this.m_ArrayListButton.Count);
+		if (rowCount == 0)
 		{
 			return;
 		}
-		for (int j = 0; j < num; j++)
+		for (int j = 0; j < rowCount; j++)
 		{
 			if (j < directories.Length)
 			{
@@ -129,7 +129,7 @@ public class UIKnowledgeListLayer : UIBaseLayer
 			}
 		}
 		// Each topic row is 120 units high, so 5 topics give a 600-unit content height.
-		this.m_Grid.sizeDelta = new Vector2(this.m_Grid.sizeDelta.x, (float)(directories.Length * 120));
+		this.m_Grid.sizeDelta = new Vector2(this.m_Grid.sizeDelta.x, directories.Length * 120);
 		if (this.m_ArrayListA.Count > 0)
 		{
 			this.OnClickDirectorysA(0);
@@ -187,8 +187,7 @@ public class UIKnowledgeListLayer : UIBaseLayer
 				{
 					this.m_ButtonList[j].gameObject.SetActive(true);
 				}
-				Text componentInChildren = this.m_ButtonList[j].GetComponentInChildren<Text>();
-				componentInChildren.text = KnowledgeFile.FolderToName((string)this.m_ArrayListB[j]);
+				this.m_ButtonList[j].GetComponentInChildren<Text>().text = KnowledgeFile.FolderToName((string)this.m_ArrayListB[j]);
 			}
 			else if (this.m_ButtonList[j].gameObject.activeSelf)
 			{

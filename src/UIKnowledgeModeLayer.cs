@@ -108,16 +108,16 @@ public class UIKnowledgeModeLayer : UIBaseLayer
 
 	public void onClickList(GameObject obj)
 	{
-		int num = 0;
+		int index = 0;
 		foreach (Button button in this.m_ButtonList)
 		{
 			if (button.gameObject.Equals(obj))
 			{
 				break;
 			}
-			num++;
+			index++;
 		}
-		UIKnowledgeListLayer.FOLDER = (string)this.m_ArrayList[num];
+		UIKnowledgeListLayer.FOLDER = (string)this.m_ArrayList[index];
 		MainUIManager.instance.showLayer(MainUIManager.UIState.Mode_KnowledgeList);
 	}
 
@@ -178,24 +178,24 @@ public class UIKnowledgeModeLayer : UIBaseLayer
 			"knowledge",
 			"data"
 		});
-		bool flag = false;
+		bool hasUserLanguage = false;
 		if (directories.Length > 0)
 		{
 			for (int i = 0; i < directories.Length; i++)
 			{
 				if (directories[i].Name.Equals(GameConfig.nLanguage.ToString().ToLower()))
 				{
-					flag = true;
+					hasUserLanguage = true;
 					break;
 				}
 			}
 		}
 		else
 		{
-			flag = false;
+			hasUserLanguage = false;
 		}
 		// Uses the user's language when a folder of that name exists, otherwise English.
-		if (flag)
+		if (hasUserLanguage)
 		{
 			GameConfig.nLanguageOfKnowledge = GameConfig.nLanguage;
 		}
@@ -221,8 +221,7 @@ public class UIKnowledgeModeLayer : UIBaseLayer
 			{
 				Button button = this.m_ButtonList[k];
 				button.gameObject.SetActive(true);
-				Text componentInChildren = button.GetComponentInChildren<Text>();
-				componentInChildren.text = KnowledgeFile.FolderToName((string)this.m_ArrayList[k]);
+				button.GetComponentInChildren<Text>().text = KnowledgeFile.FolderToName((string)this.m_ArrayList[k]);
 			}
 		}
 	}

@@ -22,8 +22,8 @@ public class UILevelupLayer : MonoBehaviour {
     private void onClickNext() {
         // Advances and clamps to the last of 12 levels, so Next on level 11 reloads level 11.
         GameConfig.nLevel++;
-        if (GameConfig.nLevel >= 12) {
-            GameConfig.nLevel = 11;
+        if (GameConfig.nLevel >= GameConfig.nLevelMax) {
+            GameConfig.nLevel = GameConfig.nLevelMax - 1;
         }
         GameTools.LoadLevel(SceneName.LevelName(GameConfig.nLevel), MainUIManager.UIState.Cover);
     }

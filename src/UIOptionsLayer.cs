@@ -51,8 +51,7 @@ public class UIOptionsLayer : UIBaseLayer {
     {
         //update quality
         m_DropdownQuality.ClearOptions();
-        // The 2 must stay equal to the length of QualityKeys.
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < QualityKeys.Length; i++)
         {
             Dropdown.OptionData tmpOptionData = new Dropdown.OptionData();
             tmpOptionData.text = Localization.Get(QualityKeys[i]);

@@ -25,9 +25,9 @@ public class UIProveListLayer : UIBaseLayer {
 
             m_LevelButtons = new ArrayList();
             
-            for (int i = 0; i < 12; i++)
+            for (int i = 0; i < GameConfig.nLevelMax; i++)
             {
-                GameObject gridButton = Instantiate(LevelPrefab) as GameObject;
+                GameObject gridButton = Instantiate(LevelPrefab);
 
                 gridButton.SetActive(true);
 

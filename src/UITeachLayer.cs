@@ -316,8 +316,8 @@ public class UITeachLayer : MonoBehaviour {
             {
                 this.m_ImageCrash3.gameObject.SetActive(true);
                 this.m_ImageCrash3.transform.localScale = new Vector3(0, 0, 1);
-                // NGUI's TweenScale calls the callbackWhenFinished method by name on
-                // eventReceiver, so the callback names must match these strings.
+                // NGUI's TweenScale calls the callWhenFinished method by name on eventReceiver,
+                // so the callback names must match these strings.
                 TweenScale tween = TweenScale.Begin(m_ImageCrash3.gameObject, 0.2F, Vector3.one);
                 tween.eventReceiver = gameObject;
                 tween.callWhenFinished = "callback_ScaleFinishOf3";
@@ -754,7 +754,7 @@ public class UITeachLayer : MonoBehaviour {
 		m_LocalizeMessage.OnLocalize();
 
 		// English captions use a smaller font, 32 instead of 40.
-		if ((int)GameConfig.nLanguage == (int)Language.English)
+		if (GameConfig.nLanguage == Language.English)
 		{
 			m_LocalizeMessage.GetComponent<Text>().fontSize = 32;
 		}

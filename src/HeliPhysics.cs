@@ -71,9 +71,9 @@ public class HeliPhysics : MonoBehaviour
         // per second), until it reaches zero. No input is read.
         if (isLevelUp)
         {
-            if (CurEngineForce - Time.deltaTime * (MaxEngineForce * 0.15f) * Mathf.Abs(1) >= 0)
+            if (CurEngineForce - Time.deltaTime * (MaxEngineForce * 0.15f) >= 0)
             {
-                CurEngineForce -= Time.deltaTime * (MaxEngineForce * 0.15f) * Mathf.Abs(1);
+                CurEngineForce -= Time.deltaTime * (MaxEngineForce * 0.15f);
             }
             else
             {
