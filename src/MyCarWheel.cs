@@ -64,9 +64,9 @@ public class MyCarWheel : MonoBehaviour {
 	public Transform SteerWheel;
 	Color color;
 
-	public delegate void ChangeGearHandler(RotateDirection rotateDirection,float angle);
+	public delegate void ChangeWheelAngleHandler(RotateDirection rotateDirection,float angle);
 
-	public static event MyCarWheel.ChangeGearHandler On_ChangeWheelAngle;
+	public static event MyCarWheel.ChangeWheelAngleHandler On_ChangeWheelAngle;
 
 
 	public float outputValue;

@@ -166,7 +166,7 @@ public class TouchUIManager : MonoBehaviour
 
     private void OnEnable()
     {
-        MyCarWheel.On_ChangeWheelAngle += new MyCarWheel.ChangeGearHandler(SetSteerValueByWheel);
+        MyCarWheel.On_ChangeWheelAngle += new MyCarWheel.ChangeWheelAngleHandler(SetSteerValueByWheel);
         MyCarGear.On_ChangeGear += new MyCarGear.ChangeGearHandler(OnChangeGear);
     }
     private void OnDisable()
@@ -179,7 +179,7 @@ public class TouchUIManager : MonoBehaviour
     }
     private void UnsubscribeEvent()
     {
-        MyCarWheel.On_ChangeWheelAngle -= new MyCarWheel.ChangeGearHandler(SetSteerValueByWheel);
+        MyCarWheel.On_ChangeWheelAngle -= new MyCarWheel.ChangeWheelAngleHandler(SetSteerValueByWheel);
         MyCarGear.On_ChangeGear -= new MyCarGear.ChangeGearHandler(OnChangeGear);
     }
 
