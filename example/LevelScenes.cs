@@ -423,7 +423,7 @@ public static class LevelScenes
 		}
 		GameObject trigger = At("ElevatorTrigger", lift.transform, 0, 1, 0, "Trigger");
 		Box(trigger, 4, 2, 5, true);
-		trigger.AddComponent<PlayerInElevuponorTrigger>().m_Elevuponor = lift.transform;
+		trigger.AddComponent<PlayerInElevatorTrigger>().m_Elevator = lift.transform;
 		demo d = Add<demo>("ElevatorDemo");
 		d.elevator = lift.transform;
 		d.hallFrame = hall.transform;

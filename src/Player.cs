@@ -131,13 +131,13 @@ public class Player : MonoBehaviour {
 
 		//生成镜头
 		if(PlayerCameraPerfab){
-			PlayerCamera = Instantiate(PlayerCameraPerfab) as Transform;
+			PlayerCamera = Instantiate(PlayerCameraPerfab);
 			followCamera = PlayerCamera.GetComponent<FollowCamera> ();
 		}
 
 		//生成手机虚拟按钮
 		if(PlayerControllerPerfab){
-			PlayerController = Instantiate(PlayerControllerPerfab) as Transform;
+			PlayerController = Instantiate(PlayerControllerPerfab);
 			controlManager = PlayerController.GetComponent<TouchUIManager> ();
 		}
 	}
@@ -314,7 +314,7 @@ public class Player : MonoBehaviour {
 			for(int i=0; i< renders.Length; i++){
 				Material[] materialArray = new Material[renders[i].materials.Length];
 				for(int j=0; j< renders[i].materials.Length; j++){
-					materialArray[j] = Instantiate(alpha) as Material;
+					materialArray[j] = Instantiate(alpha);
 				}
 				renders[i].materials = materialArray;
 			}
@@ -367,9 +367,9 @@ public class Player : MonoBehaviour {
 
 
 	public bool IsGrounded(){		//暂时无用
-		BRIDAVEX.VehicleController theWheels = m_PlayerCar.GetComponent<BRIDAVEX.VehicleController>();
-		for (int i=0; i < theWheels.wheelData.Length; i++) {
-			if (theWheels.wheelData [i].grounded) {
+		BRIDAVEX.VehicleController vehicle = m_PlayerCar.GetComponent<BRIDAVEX.VehicleController>();
+		for (int i=0; i < vehicle.wheelData.Length; i++) {
+			if (vehicle.wheelData [i].grounded) {
 				return true;
 			}
 		}
@@ -447,8 +447,7 @@ public class Player : MonoBehaviour {
         {
             balusterInfos = BalusterManager.Instance().GetInfo();
         }
-		float cameraDis = this.followCamera.distance;
-		_replay.AddFrame(new ReplayInformation { playerCarBadyInfo = playerCarBadyInfo, wheelsRotation = wheelsRotation, balusterInfos = balusterInfos, cameraDis = cameraDis });
+		_replay.AddFrame(new ReplayInformation { playerCarBadyInfo = playerCarBadyInfo, wheelsRotation = wheelsRotation, balusterInfos = balusterInfos, cameraDis = this.followCamera.distance });
 	}
 
 	/// <summary>
@@ -474,11 +473,9 @@ public class Player : MonoBehaviour {
 	/// </summary>
 	/// <returns>The wheels rotation.</returns>
 	public ObjectInfo[] GetWheelsRotation(){
-		ObjectInfo[] wheelsRotation = null;
-		int i = 0;
 		// Array sized to the wheel count, so the index check in the loop always passes.
-		wheelsRotation = new ObjectInfo[this.PlayerCarAxles.wheels.Length];
-		for (i = 0; i < wheelsRotation.Length; i++) {
+		ObjectInfo[] wheelsRotation = new ObjectInfo[this.PlayerCarAxles.wheels.Length];
+		for (int i = 0; i < wheelsRotation.Length; i++) {
 			if(i < this.PlayerCarAxles.wheels.Length) {
 				wheelsRotation[i].rotation = this.PlayerCarAxles.wheels[i].wheelTransform.localRotation;
 				wheelsRotation[i].position = this.PlayerCarAxles.wheels[i].wheelTransform.localPosition;
@@ -727,9 +724,9 @@ public class Player : MonoBehaviour {
 	public void SetReplay(bool isOpen){
 		// Disables every script on the car root while replaying so live physics and input do not
 		// move it.
-		MonoBehaviour[] csArray = m_PlayerCar.GetComponents <MonoBehaviour>();
-		for (int i = 0; i <csArray.Length; i++) {
-			csArray[i].enabled = !isOpen;
+		MonoBehaviour[] scripts = m_PlayerCar.GetComponents <MonoBehaviour>();
+		for (int i = 0; i <scripts.Length; i++) {
+			scripts[i].enabled = !isOpen;
 		}
 		if(isOpen){
             _replay.StartReplay();

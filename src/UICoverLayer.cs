@@ -20,8 +20,6 @@ public class UICoverLayer : UIBaseLayer {
     {
         foreach (Button button in m_MainButtons)
 		{
-            GameObject objtmp = button.gameObject;
-
 			// The buttons start off-screen at y -1080 and the tween slides them in. Awake and
 			// Start both reset them, so the slide starts from the same place.
 			button.transform.localPosition = new Vector3(button.transform.localPosition.x, -1080, button.transform.localPosition.z);
@@ -81,7 +79,7 @@ public class UICoverLayer : UIBaseLayer {
 				// index: 0 for Principle and 6 for Essentials.
 				GameConfig.nTeachIndex = 0;
 				
-				GameTools.LoadLevel("TeachScene", MainUIManager.UIState.Cover);
+				GameTools.LoadLevel(SceneName.nTeach, MainUIManager.UIState.Cover);
 				
 				break;
 			}
@@ -90,7 +88,7 @@ public class UICoverLayer : UIBaseLayer {
 			{
 				GameConfig.nTeachIndex = 6;
 				
-				GameTools.LoadLevel("TeachScene", MainUIManager.UIState.Cover);
+				GameTools.LoadLevel(SceneName.nTeach, MainUIManager.UIState.Cover);
 				
 				break;
 			}

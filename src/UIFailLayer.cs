@@ -21,9 +21,9 @@ public class UIFailLayer : MonoBehaviour {
         // Demo and PlayInDemo both return to the typical list, Play to the prove list; any other
         // mode leaves the button doing nothing.
         if (GameConfig.nGameMode == GameMode.Demo || GameConfig.nGameMode == GameMode.PlayInDemo) {
-            GameTools.LoadLevel("MainScene", MainUIManager.UIState.Mode_TypicalList);
+            GameTools.LoadLevel(SceneName.nMain, MainUIManager.UIState.Mode_TypicalList);
         } else if (GameConfig.nGameMode == GameMode.Play) {
-            GameTools.LoadLevel("MainScene", MainUIManager.UIState.Mode_ProveList);
+            GameTools.LoadLevel(SceneName.nMain, MainUIManager.UIState.Mode_ProveList);
         }
     }
 

@@ -29,11 +29,11 @@ public class UIFinishLayer : MonoBehaviour
 		// Returns to the list the demo was opened from; in any other mode the button does nothing.
 		if (GameConfig.nGameMode == GameMode.Normal || GameConfig.nGameMode == GameMode.Demo || GameConfig.nGameMode == GameMode.PlayInDemo)
 		{
-			GameTools.LoadLevel("MainScene", MainUIManager.UIState.Mode_TypicalList);
+			GameTools.LoadLevel(SceneName.nMain, MainUIManager.UIState.Mode_TypicalList);
 		}
 		else if (GameConfig.nGameMode == GameMode.Play)
 		{
-			GameTools.LoadLevel("MainScene", MainUIManager.UIState.Mode_ProveList);
+			GameTools.LoadLevel(SceneName.nMain, MainUIManager.UIState.Mode_ProveList);
 		}
     }
 

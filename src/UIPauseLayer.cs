@@ -112,9 +112,9 @@ public class UIPauseLayer : MonoBehaviour {
 
     private void onClickMainMenu() {
         if (GameConfig.nGameMode == GameMode.Demo || GameConfig.nGameMode == GameMode.PlayInDemo) {
-            GameTools.LoadLevel("MainScene", MainUIManager.UIState.Mode_TypicalList);
+            GameTools.LoadLevel(SceneName.nMain, MainUIManager.UIState.Mode_TypicalList);
         } else if (GameConfig.nGameMode == GameMode.Play) {
-            GameTools.LoadLevel("MainScene", MainUIManager.UIState.Mode_ProveList);
+            GameTools.LoadLevel(SceneName.nMain, MainUIManager.UIState.Mode_ProveList);
         }
     }
 

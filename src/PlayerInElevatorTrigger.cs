@@ -4,9 +4,9 @@ using UnityEngine;
 /// Parents the body of whatever enters the trigger (its Rigidbody's object, else the collider's own)
 /// to the lift so it moves with it.
 /// </summary>
-public class PlayerInElevuponorTrigger : MonoBehaviour {
+public class PlayerInElevatorTrigger : MonoBehaviour {
 
-	public Transform m_Elevuponor;//this definitions contain the elevuponorciateAuduiTT.
+	public Transform m_Elevator;//the lift that bodies inside the trigger ride with
 
 	void Start () {
 	
@@ -16,11 +16,11 @@ public class PlayerInElevuponorTrigger : MonoBehaviour {
 
 	}
 
-    //when player in , set player is a Elevurponor child
+    //when player in , set player is an Elevator child
     void OnTriggerEnter(Collider other)
     {
         // Applies to any collider entering, not only the player car.
-        Body(other).parent = m_Elevuponor;
+        Body(other).parent = m_Elevator;
     }
     //when player out , release player in
     void OnTriggerExit(Collider other)
