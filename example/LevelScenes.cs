@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BRIDAVEX;
+using EVP;
 using static SceneKit;
 
 // LevelBase (player, car/camera/controls prefabs, GUI cameras, ground) and Level01..Level11 (game

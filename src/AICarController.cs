@@ -2,13 +2,13 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Steers an BRIDAVEX.VehicleController each frame: aiCar mode follows the children of
+/// Steers an EVP.VehicleController each frame: aiCar mode follows the children of
 /// waypoints_Transform in order, fixedDriver mode shuttles between a front and a rear point chosen
 /// by SetGoFront.
 /// </summary>
 public class AICarController : MonoBehaviour
 {
-    private BRIDAVEX.VehicleController currentVehicleController;
+    private EVP.VehicleController currentVehicleController;
     /// <summary>
     /// 汽车要达到的兴趣点集合
     /// </summary>
@@ -49,7 +49,7 @@ public class AICarController : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        currentVehicleController = GetComponent<BRIDAVEX.VehicleController>();
+        currentVehicleController = GetComponent<EVP.VehicleController>();
         m_AISensors = GetComponent<AISensors>();
         if (!directionMode)
         {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using BRIDAVEX;
+using EVP;
 
 /// <summary>
 /// Singleton that owns the player car, its follow camera and touch controls, and swaps the car for
@@ -38,8 +38,8 @@ public class Player : MonoBehaviour {
 
 	public bool isHaveCarInMode;	//当前汽车是否拥有汽车内部贴图
 
-	public BRIDAVEX.VehicleController PlayerCarAxles;
-    public BRIDAVEX.VehicleAudio m_VehicleAudio;
+	public EVP.VehicleController PlayerCarAxles;
+    public EVP.VehicleAudio m_VehicleAudio;
 	private Transform PlayerController;
 	private Transform PlayerSkidmarks;
 
@@ -367,7 +367,7 @@ public class Player : MonoBehaviour {
 
 
 	public bool IsGrounded(){		//暂时无用
-		BRIDAVEX.VehicleController vehicle = m_PlayerCar.GetComponent<BRIDAVEX.VehicleController>();
+		EVP.VehicleController vehicle = m_PlayerCar.GetComponent<EVP.VehicleController>();
 		for (int i=0; i < vehicle.wheelData.Length; i++) {
 			if (vehicle.wheelData [i].grounded) {
 				return true;

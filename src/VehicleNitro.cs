@@ -1,4 +1,4 @@
-using BRIDAVEX;
+using EVP;
 using UnityEngine;
 
 public class VehicleNitro : MonoBehaviour

@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using BRIDAVEX;
+using EVP;
 using UnityEngine;
 using Xunit;
 using static LevelScenes;

@@ -1,10 +1,10 @@
-using BRIDAVEX;
+using EVP;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using static LevelPlayTests;
 
-// The rules level play rests on: BRIDAVEX.VehicleController's speeds and braking (in this process),
+// The rules level play rests on: EVP.VehicleController's speeds and braking (in this process),
 // the parking space's checks, the crash layers and the countdown's branches (through the host).
 [Collection("Engine")]
 public class VehicleControllerRulesTests

@@ -28,11 +28,11 @@ public class VehiclesRulesTests
 	public void ImpulseIsAVelocityChangeAlongItsDirection()
 	{
 		HostResult r = HostRun.Run(@"wait 1
-new Imp Rigidbody BRIDAVEX.RigidbodyImpulse
+new Imp Rigidbody EVP.RigidbodyImpulse
 set Imp Rigidbody.useGravity false
 set Imp Rigidbody.mass 1000
-set Imp BRIDAVEX.RigidbodyImpulse.direction 3,0,4
-set Imp BRIDAVEX.RigidbodyImpulse.velocity 5
+set Imp EVP.RigidbodyImpulse.direction 3,0,4
+set Imp EVP.RigidbodyImpulse.velocity 5
 key E 0.5
 show Imp");
 		Assert.Equal(new float[] { 3, 0, 4 }, V(r, "Imp", "velocity"));

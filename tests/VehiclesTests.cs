@@ -44,7 +44,7 @@ new Nitro Rigidbody VehicleNitro
 set Nitro Rigidbody.useGravity false
 key N 1
 show Nitro
-new Lift Rigidbody BRIDAVEX.RigidbodyImpulse
+new Lift Rigidbody EVP.RigidbodyImpulse
 set Lift Rigidbody.useGravity false
 key E 0.2
 show Lift");

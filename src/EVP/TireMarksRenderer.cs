@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace BRIDAVEX
+namespace EVP
 {
 	/// <summary>
 	/// Named by GroundMaterial and TireFxData; skid marks are not drawn.

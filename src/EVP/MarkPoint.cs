@@ -1,5 +1,5 @@
 using UnityEngine;
-namespace BRIDAVEX
+namespace EVP
 {
     /// <summary>
     /// Plain data holder. Every vector starts at zero, and intensity and lastIndex start at 0.

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-namespace BRIDAVEX
+namespace EVP
 {
     /// <summary>
     /// Serializable so the array of materials can be edited in the inspector.

@@ -1,5 +1,5 @@
 using UnityEngine;
-namespace BRIDAVEX
+namespace EVP
 {
     /// <summary>
     /// Guarantees the GetComponent in OnEnable finds a body.

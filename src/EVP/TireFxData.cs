@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 
-namespace BRIDAVEX
+namespace EVP
 {
 	/// <summary>
 	/// lastMarksIndex and lastParticleTime start at -1, before any valid index or time.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace BRIDAVEX
+namespace EVP
 {
 	/// <summary>
 	/// Owns the car's sounds (the AudioSources on the car and its children); Pause holds the ones

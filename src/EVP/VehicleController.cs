@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-namespace BRIDAVEX
+namespace EVP
 {
 	[Serializable]
 	public class Wheel

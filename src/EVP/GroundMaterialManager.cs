@@ -1,5 +1,5 @@
 using UnityEngine;
-namespace BRIDAVEX
+namespace EVP
 {
     public class GroundMaterialManager : MonoBehaviour
     {

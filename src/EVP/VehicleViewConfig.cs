@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace BRIDAVEX
+namespace EVP
 {
 	/// <summary>
 	/// Per-vehicle camera settings; the defaults keep viewMinDistance below viewDistance.
