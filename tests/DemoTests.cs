@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 9: the typical demos, opened from the typical list and played through the host.
+// The typical demos, opened from the typical list and played through the host.
 public class DemoTests
 {
 	internal const string English = "wait 1\nclick Canvas/Cover/Options\nselect Canvas/Options/Language 0\nclick Canvas/Options/Return\n";

@@ -50,7 +50,7 @@ public class KnowledgeServer : IDisposable
 	}
 }
 
-// Issue 11: check, download and unpack the newer package, browse topics, sub-topics and articles, and
+// The knowledge browser: check, download and unpack the newer package, browse topics, sub-topics and articles, and
 // (started again) the same version is listed without a download.
 public class KnowledgeTests : IClassFixture<KnowledgeServer>
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 7: playing a level, each job through the host as a player goes (from the level grid).
+// Playing a level, each part through the host as a player goes (from the level grid).
 public class LevelPlayTests
 {
 	// Level 1 from the grid, its study overlay closed: playing.

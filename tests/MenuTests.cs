@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 6: the menu jobs through the host as a player goes (the five modes and their returns: StartTest).
+// The menus through the host as a player goes (the five modes and their returns: StartTest).
 public class MenuTests
 {
 	static void InOrder(HostResult r, params string[] parts)

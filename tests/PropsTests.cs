@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Issue 12: AI traffic and the level props, each group played in its level (opened in the save, chosen on
+// AI traffic and the level props, each group played in its level (opened in the save, chosen on
 // the level grid) or put into it with the host's new/set/call.
 public class PropsTests
 {

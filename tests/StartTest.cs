@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 5: from SplashScene to the cover, each of the five modes opened and left again.
+// From SplashScene to the cover, each of the five modes opened and left again.
 public class StartTest
 {
 	[Fact]

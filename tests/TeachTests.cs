@@ -5,7 +5,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 10: TeachScene's ten lessons, opened from the cover and played through the host.
+// TeachScene's ten lessons, opened from the cover and played through the host.
 public class TeachTests
 {
 	const string Car = "Canvas/TeachLayer/Car";

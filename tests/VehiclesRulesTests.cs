@@ -1,7 +1,7 @@
 using Xunit;
 using static VehiclesTests;
 
-// The rules issue 13's jobs rest on: the nitro's two modes and its cap, the impulse's direction,
+// The rules the other vehicles and controls rest on: the nitro's two modes and its cap, the impulse's direction,
 // the helicopter's take-off threshold, descent floor and level-up stop, the mouse-look modes,
 // the fly input's sign and the thrusters' mix of throttle and steer.
 public class VehiclesRulesTests

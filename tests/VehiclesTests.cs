@@ -4,7 +4,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Issue 13: the other vehicles and controls, the camera helpers and the preview, put into the
+// The other vehicles and controls, the camera helpers and the preview, put into the
 // running game with `new`/`set` as an editor would and driven with keys, mouse axes and touches.
 public class VehiclesTests
 {
